@@ -1,0 +1,74 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GuidePanel : IView
+{
+  //canvas Layer
+  public GuidePanel()
+  {
+    layer = UILayer.Normal;
+  }
+
+
+  Dictionary<InputDirections,UISprite> qteSprites = new Dictionary<InputDirections, UISprite>();
+  /// <summary>
+  /// Static and shared. Callers fill in which direction hints to show before this panel is shown.
+  /// </summary>
+  public static List<InputDirections> qteDirs = new List<InputDirections>();
+  protected override void OnStart()
+  {
+    GameObject panel = GUIManager.instance.GetUIPrefab("GuidePanel");
+    if(panel == null){ return; }
+
+
+    // A child is looked up by each enum value's name. Directions with no matching sprite child are
+    // skipped.
+    foreach(var item in System.Enum.GetValues(typeof(InputDirections)))
+    {
+      Transform tran = panel.transform.FindChild(item.ToString());
+      if( tran == null){ continue;}
+
+      UISprite sp = tran.GetComponent<UISprite>();
+      if(sp == null){ continue; }
+      qteSprites.Add((InputDirections)item,sp);
+    }
+  }
+
+
+  protected override void OnShow()
+  {
+    foreach(var tmp in qteSprites)
+    {
+      tmp.Value.gameObject.SetActive(qteDirs.Contains(tmp.Key));
+    }
+
+    // Every hint is hidden 2 real seconds after showing. WaitForSeconds is scaled time, so it
+    // stalls while timeScale is 0.
+    GUIManager.instance.StartCoroutine(HideGuides());
+  }
+
+  IEnumerator HideGuides()
+  {
+    yield return new WaitForSeconds(2f);
+    foreach(var pair in this.qteSprites)
+    {
+      pair.Value.gameObject.SetActive(false);
+    }
+  }
+
+  protected override void OnHide()
+  {
+    // Stopping a new enumerator instance does not match the one started in OnShow.
+    GUIManager.instance.StopCoroutine(this.HideGuides());
+  }
+
+  protected override void OnClick(UnityEngine.GameObject sender)
+  {
+
+  }
+
+
+
+
+}

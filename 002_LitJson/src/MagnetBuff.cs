@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// 磁铁特效和功能
+/// </summary>
+public  class MagnetBuff:BaseBuff
+{
+    protected override void OnBegin()
+    {
+        GameMain.HandlerGameEvent(GameEvent.ShowBuffTime);
+        SoundManager.instance.PlayOnce(SoundTypes.AddMagent);
+       
+        // Length comes from the runner's MagnetTime state.
+        duration =  DataManager.instance.RunningGamer.GetState(ModifyStateType.MagnetTime);
+        BuffTimeTips.InitTime(ItemID.Magnet, duration);
+
+	    effectID = 1;	    
+
+        // Activating the absorb collider is this buff's effect on play, and OnEnd deactivates it.
+        RunnerController.instance.AbsorbCollider.gameObject.SetActive(true);
+        
+    }
+
+    protected override void OnEnd()
+    {
+        GameMain.HandlerGameEvent(GameEvent.HideBuffTime);
+        RunnerController.instance.AbsorbCollider.gameObject.SetActive(false);
+        // Passes the configured MagnetTime, not the remaining time.
+        float _time = (float)DataManager.instance.RunningGamer.GetState(ModifyStateType.MagnetTime);
+        DataManager.instance.RunningGamer.AddMagnetTime(_time);
+    }
+
+    protected  override void UpdateTime()
+    {
+        BuffTimeTips.UpdateTime(duration);
+    }
+};

@@ -1,0 +1,16 @@
+/// <summary>
+/// 宠物状态类型
+/// </summary>
+public enum PetStatuses
+{
+    /// <summary>
+    /// 蛋
+    /// </summary>
+    Egg = 1,
+
+    /// <summary>
+    /// 动物
+    /// </summary>
+    Animal = 2,
+
+}
