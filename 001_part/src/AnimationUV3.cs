@@ -4,6 +4,8 @@ using UnityEngine;
 [Serializable]
 public partial class AnimationUV3 : MonoBehaviour
 {
+    public float speed;
+
     public AnimationUV3()
     {
         speed = 0.5f;

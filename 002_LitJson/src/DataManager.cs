@@ -513,15 +513,17 @@ public class DataManager : IManager
 	private void LoadMoneys()
 	{
 		string data = PlayerPrefs.GetString ("Moneys");
-		var moneys = JsonMapper.ToObject<List<KeyValuePair<MoneyTypes,int>>> ( data );
+		// Saved as a list of {"Key","Value"} pairs; LitJson cannot set a KeyValuePair's read-only
+		// members, so each pair is read as a dictionary.
+		var moneys = JsonMapper.ToObject<List<Dictionary<string,int>>> ( data );
 		if (moneys == null)
 			return;
 		foreach (var money in moneys)
 		{
-			MoneyTypes key = money.Key;
+			MoneyTypes key = (MoneyTypes)money["Key"];
 			if(moneyDic.ContainsKey(key))
 				continue;
-			moneyDic.Add(key, money.Value);
+			moneyDic.Add(key, money["Value"]);
 		}
 	}
 	private void LoadRecords()
@@ -553,15 +555,15 @@ public class DataManager : IManager
 	private void LoadAchievements()
 	{
 		string data = PlayerPrefs.GetString ("Achievements");
-		var achis = JsonMapper.ToObject<List<KeyValuePair<AchievementType,int>>> (data);
+		var achis = JsonMapper.ToObject<List<Dictionary<string,int>>> (data);
 		if (achis != null)
 		{
-			foreach (KeyValuePair<AchievementType,int> achi in achis)
+			foreach (Dictionary<string,int> achi in achis)
 			{
-				AchievementType key = achi.Key;
+				AchievementType key = (AchievementType)achi["Key"];
 				if (achievementDic.ContainsKey (key))
 					continue;
-				achievementDic.Add (key, achi.Value);
+				achievementDic.Add (key, achi["Value"]);
 			}
 		}
 	}
@@ -1069,10 +1071,9 @@ public class DataManager : IManager
 
 	public void OnGameRun()
 	{		
-		// ResetSpeed runs while addSpeed still holds the previous run's bonus, so curSpeed carries
-		// that bonus into the new run; addSpeed is cleared only afterward.
-		ResetSpeed ();
+		// The previous run's bonus is cleared first, so each run starts at the base speed.
 		ResetAddSpeed ();
+		ResetSpeed ();
 		gamer = new Gamer (Custom);
 	}
 
@@ -1114,9 +1115,8 @@ public class DataManager : IManager
 		int add_score = score * (int)instance.RunningGamer.GetState (ModifyStateType.AdditionScore);
 		gamer.SetScore (score + add_score);
 		gamer.SetAddScore (add_score);
-		// Only the bonus gold is credited to the wallet here; the gold picked up during the run is
-		// not added by this method.
-		instance.AddMoney (MoneyTypes.Gold, add_gold);
+		// The gold picked up during the run is credited together with its bonus.
+		instance.AddMoney (MoneyTypes.Gold, glod + add_gold);
 		if (GameMain.GameMode == GameModes.Stage)
 		{
 			instance.PassStage (SelectStage, score + add_score);

@@ -10,6 +10,11 @@ public class DriverAnimation : MonoBehaviour
 
 	private float idleAnimaionTime = 3f;
 	private string curShowAnimationName = string.Empty;
+
+	void Start()
+	{
+		Idle();
+	}
 	
 	public void Idle()
 	{

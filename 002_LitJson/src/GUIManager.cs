@@ -31,6 +31,9 @@ public class GUIManager : IManager
         GameMain.RegisterStatusHandler(GameStatuses.BeginMovie, OnGameBeginMovie);
         GameMain.RegisterStatusHandler(GameStatuses.LaunchMovie, OnGameLaunchMovie);
 
+        // Every NGUI click is routed to the view that owns the clicked object.
+        UICamera.onClick = delegate(GameObject go) { Notify(go, "OnClick"); };
+
         this.IsLoadComplete = true;
     }
 

@@ -42,11 +42,11 @@ public class PackagePanel : IView
 
   private void OnClickBuyBtn()
   {
-    // Checks for 50 diamonds but does not subtract them, then adds 100. A successful buy raises
-    // the balance by 100.
-    bool has = DataManager.instance.HasEnoughMoney(MoneyTypes.Diamond,50);
+    // Costs 50 diamonds and gives 100 back with the items, so a buy raises the balance by 50.
+    bool has = DataManager.instance.HasEnoughMoney(MoneyTypes.Diamond,GlobalDefine.NovicePackageDiamond);
     if(has)
     {
+      DataManager.instance.SubMoney(MoneyTypes.Diamond,GlobalDefine.NovicePackageDiamond);
       DataManager.instance.AddItem(new Item(){entry = 4,count = 2});
       DataManager.instance.AddItem(new Item(){entry = 3,count = 5});
       DataManager.instance.AddItem(new Item(){entry = 2,count = 5});

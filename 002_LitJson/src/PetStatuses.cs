@@ -13,4 +13,9 @@ public enum PetStatuses
     /// </summary>
     Animal = 2,
 
+    /// <summary>
+    /// 出战（新建宠物的默认状态）
+    /// </summary>
+    Fight = 3,
+
 }

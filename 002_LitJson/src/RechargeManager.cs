@@ -36,6 +36,7 @@ public class RechargeManager : IManager
         RegisterRechargeEvent(RechargeID.Upgrade4Level, OnRecharge_Upgrade4Level);
         RegisterRechargeEvent(RechargeID.Upgrade5Level, OnRecharge_Upgrade5Level);
         RegisterRechargeEvent(RechargeID.UnlockPlayer2, OnRecharge_UnlockPlayer2);
+        RegisterRechargeEvent(RechargeID.BuyNovicePackage, OnRecharge_BuyNovicePackage);
 
         IsLoadComplete = true;
     }
