@@ -22,6 +22,7 @@ public class AnimationObstacle : Obstacle
 
     public override void OnOpen()
     {
+        ReloadSelf();
         ani.Play(readyAnimName);
     }
 

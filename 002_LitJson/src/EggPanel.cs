@@ -150,6 +150,7 @@ public class EggPanel : IView
     {
         int hatch = DataManager.instance.GetItemCount(ItemID.Hatch);
         hatchLabel.text = hatch.ToString();
+        UpdateFeed(null);
     }
 
     private void UpdateHatch(object o)

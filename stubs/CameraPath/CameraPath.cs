@@ -63,7 +63,7 @@ public class CameraPathBezierAnimator : MonoBehaviour
     {
         if (!mPlaying) return;
         mTime += Time.deltaTime;
-        bool end = mTime >= pathTime;
+        bool end = mTime >= pathTime - 1e-4f;
         Apply();
         if (!end) return;
         mPlaying = false;

@@ -26,7 +26,7 @@ public static class LeanTween
             {
                 if (d.go == null) { tweens.Remove(d); continue; }
                 d.passed += Time.deltaTime;
-                float f = d.time > 0f ? Mathf.Clamp01(d.passed / d.time) : 1f;
+                float f = d.passed < d.time - 1e-4f ? d.passed / d.time : 1f;
                 d.apply(f);
                 if (f < 1f) continue;
                 tweens.Remove(d);
