@@ -15,7 +15,7 @@ public class GameHost
     int sounds, calls, errors;
 
     // Starts the game as the Android player does and runs frames until the loading bar is gone.
-    public void Boot(bool fromBundles = false, string prefsFile = "PlayerPrefs.json")
+    public void Boot(bool fromBundles = false, string prefsFile = "PlayerPrefs.json", int maxFrames = 1000)
     {
         PlayerPrefs.FilePath = prefsFile;
         Simulation.Reset();
@@ -37,7 +37,7 @@ public class GameHost
             Application.dataPath = apk;
             Main.isAssetBundle = true;
         }
-        for (int i = 0; i < 1000 && Loading; i++) Simulation.Step();
+        for (int i = 0; i < maxFrames && Loading; i++) Simulation.Step();
     }
 
     public bool Loading { get { return GUIManager.instance == null || ShownViews().Count == 0; } }
