@@ -40,14 +40,9 @@ public class CameraPathBezierAnimator : MonoBehaviour
 
     public Transform animationTarget;
     public float pathTime = 10f;
-    public bool playOnStart = false;
 
     float mTime;
     bool mPlaying;
-
-    public bool isPlaying { get { return mPlaying; } }
-
-    void Start() { if (playOnStart) Play(); }
 
     public void Play()
     {

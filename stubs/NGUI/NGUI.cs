@@ -1,7 +1,6 @@
 // Stands in for the NGUI plug-in: widgets, panels, buttons, taps, tweens, event delegates, ByteReader.
 using System;
 using System.Collections.Generic;
-using System.Text;
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -48,7 +47,7 @@ public class UICamera : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
     public static VoidDelegate onClick;
-    public static GameObject hoveredObject, selectedObject;
+    public static GameObject hoveredObject;
     static bool tapping;
 
     // No UI layout exists, so only a tap being dispatched counts as over the UI.
@@ -56,7 +55,7 @@ public class UICamera : MonoBehaviour
 
     public static void Tap(GameObject go)
     {
-        hoveredObject = selectedObject = go;
+        hoveredObject = go;
         tapping = true;
         try
         {
@@ -75,8 +74,6 @@ public class EventDelegate
 
     public EventDelegate() { }
     public EventDelegate(Callback call) { mCallback = call; }
-
-    public bool isValid { get { return mCallback != null; } }
 
     public bool Execute()
     {
@@ -103,7 +100,7 @@ public class EventDelegate
 
     public override bool Equals(object obj)
     {
-        if (obj == null) return !isValid;
+        if (obj == null) return mCallback == null;
         if (obj is Callback) return Equals(mCallback, obj);
         EventDelegate d = obj as EventDelegate;
         return d != null && Equals(mCallback, d.mCallback);
@@ -114,35 +111,22 @@ public class EventDelegate
 
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Style { Once, Loop, PingPong }
-    public Style style = Style.Once;
     public float delay = 0f;
     public float duration = 1f;
     public bool ignoreTimeScale = true;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-    float mFactor, mSign = 1f, mStartTime;
+    float mFactor, mStartTime;
     bool mStarted;
     List<EventDelegate> mTemp;
-
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
 
     void Update()
     {
         float now = ignoreTimeScale ? Time.unscaledTime : Time.time;
         if (!mStarted) { mStarted = true; mStartTime = now + delay; }
         if (now < mStartTime) return;
-        mFactor += (duration > 0f ? 1f / duration : 1000f) * mSign * (ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime);
-        if (style == Style.Loop)
-        {
-            if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
-        }
-        else if (style == Style.PingPong)
-        {
-            if (mFactor > 1f) { mFactor = 1f - (mFactor - Mathf.Floor(mFactor)); mSign = -mSign; }
-            else if (mFactor < 0f) { mFactor = -mFactor; mFactor -= Mathf.Floor(mFactor); mSign = -mSign; }
-        }
-        if (style == Style.Once && (duration == 0f || mFactor > 1f || mFactor < 0f))
+        mFactor += (duration > 0f ? 1f / duration : 1000f) * (ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime);
+        if (duration == 0f || mFactor > 1f)
         {
             mFactor = Mathf.Clamp01(mFactor);
             Sample(mFactor, true);
@@ -165,20 +149,14 @@ public abstract class UITweener : MonoBehaviour
         if (mTemp != null) mTemp.Remove(del);
     }
 
-    public void SetOnFinished(EventDelegate del) { onFinished.Clear(); AddOnFinished(del); }
-
     public void ResetToBeginning()
     {
         mStarted = false;
-        mFactor = mSign < 0f ? 1f : 0f;
+        mFactor = 0f;
         Sample(mFactor, false);
     }
 
-    public void Play(bool forward) { mSign = forward ? 1f : -1f; enabled = true; }
-    public void PlayForward() { Play(true); }
-    public void PlayReverse() { Play(false); }
-
-    public void Sample(float factor, bool isFinished) { OnUpdate(Mathf.Clamp01(factor), isFinished); }
+    void Sample(float factor, bool isFinished) { OnUpdate(Mathf.Clamp01(factor), isFinished); }
 
     protected abstract void OnUpdate(float factor, bool isFinished);
 }
@@ -237,8 +215,7 @@ public class TweenTransform : UITweener
         t.from = from;
         t.to = to;
         t.duration = duration;
-        t.style = Style.Once;
-        t.Play(true);
+        t.enabled = true;
         t.ResetToBeginning();
         return t;
     }
@@ -249,7 +226,6 @@ public class ByteReader
     readonly string mText;
 
     public ByteReader(TextAsset asset) { mText = asset != null ? asset.text : ""; }
-    public ByteReader(byte[] bytes) { mText = bytes != null ? Encoding.UTF8.GetString(bytes) : ""; }
 
     public Dictionary<string, string> ReadDictionary()
     {
