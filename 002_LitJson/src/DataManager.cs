@@ -807,13 +807,12 @@ public class DataManager : IManager
 
 	public void ModifySpeed(float speed)
 	{
-		// The base speed is 25. addSpeed is baked into curSpeed here and added again in GetSpeed,
-		// so each +5 step counts twice in the returned speed.
-		curSpeed = 25f + addSpeed + speed;
+		// The base speed is 25; GetSpeed adds the finish-point bonus (addSpeed) on top once.
+		curSpeed = 25f + speed;
 	}
 	public void ResetSpeed()
 	{
-		curSpeed = 25f + addSpeed;
+		curSpeed = 25f;
 	}
 
 	public void UseItem(ItemID id)

@@ -44,6 +44,9 @@ public class GameManager : IManager
 
     void OnGameReady()
     {
+        // A run left from the pause menu reaches Ready without Exit, so its distance counting stops here.
+        this.StopAllCoroutines();
+
         ShowScene.instance.Show();
 
         ShowScene.instance.ShowPlayer(DataManager.instance.SelectPlayer);
@@ -60,8 +63,8 @@ public class GameManager : IManager
             RunnerController.instance.InitPlane();
         }
 
-        // Distance counting starts on Run and restarts on Relive; Dead, Success and Exit stop it
-        // through StopAllCoroutines.
+        // Distance counting starts on Run and restarts on Relive; Ready, Dead, Success and Exit stop
+        // it through StopAllCoroutines.
         this.StartCoroutine(UpdatePerDistance());
 
         ShowScene.instance.Hide();
