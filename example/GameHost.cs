@@ -47,6 +47,12 @@ public class GameHost
     {
         var a = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
         if (a.Length == 0) return;
+        try { Command(a); }
+        catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException) { Command(new[] { "help" }); }
+    }
+
+    void Command(string[] a)
+    {
         var center = new Vector2(Screen.width / 2f, Screen.height / 2f);
         switch (a[0])
         {

@@ -36,9 +36,8 @@ public class UISlider : MonoBehaviour
 
 public class UIButtonColor : MonoBehaviour
 {
-    public enum State { Normal, Hover, Pressed, Disabled }
-    public State state;
-    public void SetState(State state, bool immediate) { this.state = state; }
+    public enum State { Normal, Pressed = 2 }
+    public void SetState(State state, bool immediate) { }
 }
 
 public class UIButton : UIButtonColor { }
@@ -47,7 +46,6 @@ public class UICamera : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
     public static VoidDelegate onClick;
-    public static GameObject hoveredObject;
     static bool tapping;
 
     // No UI layout exists, so only a tap being dispatched counts as over the UI.
@@ -55,14 +53,13 @@ public class UICamera : MonoBehaviour
 
     public static void Tap(GameObject go)
     {
-        hoveredObject = go;
         tapping = true;
         try
         {
             go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
             if (onClick != null) onClick(go);
         }
-        finally { tapping = false; hoveredObject = null; }
+        finally { tapping = false; }
     }
 }
 
@@ -111,21 +108,15 @@ public class EventDelegate
 
 public abstract class UITweener : MonoBehaviour
 {
-    public float delay = 0f;
     public float duration = 1f;
-    public bool ignoreTimeScale = true;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-    float mFactor, mStartTime;
-    bool mStarted;
+    float mFactor;
     List<EventDelegate> mTemp;
 
     void Update()
     {
-        float now = ignoreTimeScale ? Time.unscaledTime : Time.time;
-        if (!mStarted) { mStarted = true; mStartTime = now + delay; }
-        if (now < mStartTime) return;
-        mFactor += (duration > 0f ? 1f / duration : 1000f) * (ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime);
+        mFactor += (duration > 0f ? 1f / duration : 1000f) * Time.unscaledDeltaTime;
         if (duration == 0f || mFactor > 1f)
         {
             mFactor = Mathf.Clamp01(mFactor);
@@ -151,7 +142,6 @@ public abstract class UITweener : MonoBehaviour
 
     public void ResetToBeginning()
     {
-        mStarted = false;
         mFactor = 0f;
         Sample(mFactor, false);
     }

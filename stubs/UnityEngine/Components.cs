@@ -1,6 +1,5 @@
 // Stand-in for Unity's built-in components and assets: colliders and physics, camera, renderers, animation, audio.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -9,7 +8,6 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        public bool enabled = true;
         public bool isTrigger;
         public Vector3 center;
         public Vector3 size = Vector3.one;
@@ -26,14 +24,12 @@ namespace UnityEngine
                 min = Vector3.Min(min, p); max = Vector3.Max(max, p);
             }
         }
-        internal bool Live { get { return !m_Destroyed && enabled && m_GameObject != null && m_GameObject.activeInHierarchy; } }
+        internal bool Live { get { return !m_Destroyed && m_GameObject != null && m_GameObject.activeInHierarchy; } }
     }
     public class BoxCollider : Collider { }
 
     public struct RaycastHit
     {
-        public Vector3 point;
-        public float distance;
         public Collider collider;
         public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
@@ -41,7 +37,6 @@ namespace UnityEngine
     public struct LayerMask
     {
         internal static string[] names;
-        public int value;
         static string[] Names
         {
             get
@@ -55,9 +50,6 @@ namespace UnityEngine
             }
         }
         public static int NameToLayer(string layerName) { return Array.IndexOf(Names, layerName); }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < Names.Length ? Names[layer] : ""; }
-        public static int GetMask(params string[] layerNames) { return layerNames.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | 1 << l); }
-        public static implicit operator int(LayerMask m) { return m.value; }
     }
 
     public static class Physics
@@ -107,11 +99,10 @@ namespace UnityEngine
                 float t;
                 if (!Slab(ray, min, max, out t) || t > maxDistance || t >= best) continue;
                 best = t;
-                hitInfo = new RaycastHit { collider = c, distance = t, point = ray.GetPoint(t) };
+                hitInfo = new RaycastHit { collider = c };
             }
             return hitInfo.collider != null;
         }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, ~0); }
 
         static bool Slab(Ray r, Vector3 min, Vector3 max, out float t)
         {
@@ -132,11 +123,10 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
+        public float fieldOfView = 60f;
         public bool orthographic;
         public float orthographicSize = 5f;
         public Rect rect = new Rect(0, 0, 1, 1);
-        public int cullingMask = -1;
         public static Camera main
         {
             get
@@ -177,15 +167,12 @@ namespace UnityEngine
         public string text = "";
         public TextAsset() { }
         public TextAsset(string text) { this.text = text; }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
     }
     public class Material : Object
     {
-        public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
-        public Texture mainTexture;
-        public Color color = Color.white;
+        public Vector2 mainTextureOffset;
         public Material() { }
-        public Material(Material source) { name = source.name; mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale; mainTexture = source.mainTexture; color = source.color; }
+        public Material(Material source) { name = source.name; mainTextureOffset = source.mainTextureOffset; }
     }
 
     public class Renderer : Component
@@ -196,9 +183,7 @@ namespace UnityEngine
         public Material material
         {
             get { return m_Instance ?? (m_Instance = sharedMaterial != null ? new Material(sharedMaterial) { name = sharedMaterial.name + " (Instance)" } : new Material()); }
-            set { m_Instance = value; }
         }
-        public bool isVisible { get { return enabled && m_GameObject.activeInHierarchy; } }
     }
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
@@ -207,37 +192,33 @@ namespace UnityEngine
     {
         public static bool fog;
         public static Color fogColor = Color.gray;
-        public static float fogDensity = 0.01f;
         public static Material skybox;
         internal static void Reset() { fog = false; fogColor = Color.gray; skybox = null; }
     }
 
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Loop = 2, ClampForever = 8 }
 
     public class AnimationClip : Object
     {
-        public float length = 1f, frameRate = 30f;
+        public float length = 1f;
         public WrapMode wrapMode;
     }
 
     public class AnimationState
     {
         internal AnimationClip clip;
-        public string name { get { return clip.name; } }
         public float length { get { return clip.length; } }
-        public float speed = 1f, time, weight = 1f;
+        public float speed = 1f, time;
         public bool enabled;
         public WrapMode wrapMode;
-        public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
+        public float normalizedTime { get { return length > 0 ? time / length : 0; } }
     }
 
     // Legacy animation: clips by name that play and advance with (scaled) time.
-    public class Animation : Behaviour, IEnumerable
+    public class Animation : Behaviour
     {
         public AnimationClip clip;
         public AnimationClip[] clips = new AnimationClip[0];
-        public bool playAutomatically = true;
-        public WrapMode wrapMode;
         Dictionary<string, AnimationState> states;
 
         Dictionary<string, AnimationState> States
@@ -248,14 +229,12 @@ namespace UnityEngine
                 {
                     states = new Dictionary<string, AnimationState>();
                     foreach (var c in clips.Concat(new[] { clip })) if (c != null && !states.ContainsKey(c.name))
-                            states[c.name] = new AnimationState { clip = c, wrapMode = c.wrapMode != WrapMode.Default ? c.wrapMode : wrapMode };
+                            states[c.name] = new AnimationState { clip = c, wrapMode = c.wrapMode };
                 }
                 return states;
             }
         }
         public AnimationState this[string name] { get { AnimationState s; return States.TryGetValue(name, out s) ? s : null; } }
-        public IEnumerator GetEnumerator() { return States.Values.ToList().GetEnumerator(); }
-        public int GetClipCount() { return States.Count; }
         public bool isPlaying { get { return States.Values.Any(s => s.enabled); } }
         public bool IsPlaying(string name) { var s = this[name]; return s != null && s.enabled; }
 
@@ -270,12 +249,8 @@ namespace UnityEngine
             return true;
         }
         public void CrossFade(string animation) { Play(animation); }
-        public void CrossFade(string animation, float fadeLength) { Play(animation); }
-        public void Stop() { foreach (var s in States.Values) { s.enabled = false; s.time = 0; } }
-        public void Stop(string name) { var s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
-        public void AddClip(AnimationClip c, string newName) { States[newName] = new AnimationState { clip = c }; }
 
-        void Start() { if (playAutomatically && clip != null && !isPlaying) Play(); }
+        void Start() { if (clip != null && !isPlaying) Play(); }
 
         void Update()
         {
@@ -296,17 +271,13 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop, mute, playOnAwake;
-        public float volume = 1f, pitch = 1f;
-        float m_Until = -1;
-        public bool isPlaying { get { return m_Until > Time.time || loop && m_Until == float.MaxValue; } }
+        public bool loop;
         public void Play()
         {
             if (clip == null) return;
             Simulation.Sounds.Add((loop ? "loop " : "play ") + clip.name);
-            m_Until = loop ? float.MaxValue : Time.time + clip.length;
         }
-        public void Stop() { m_Until = -1; }
+        public void Stop() { }
         public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
         public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null) Simulation.Sounds.Add("once " + c.name); }
     }

@@ -14,7 +14,6 @@ namespace UnityEngine
         internal override bool Waiting { get { return Time.time < m_Until; } }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
 
     public sealed class Coroutine : YieldInstruction
     {
@@ -106,20 +105,15 @@ namespace UnityEngine
     public static class Time
     {
         internal static float m_TimeScale = 1f;
-        internal static float m_Time, m_Unscaled;
+        internal static float m_Time;
         internal static int m_Frame;
         public const float FixedStep = 0.02f;
         public static float timeScale { get { return m_TimeScale; } set { m_TimeScale = value; } }
         public static float deltaTime { get { return FixedStep * m_TimeScale; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static float unscaledDeltaTime { get { return FixedStep; } }
-        public static float fixedDeltaTime { get { return FixedStep; } }
         public static float time { get { return m_Time; } }
-        public static float unscaledTime { get { return m_Unscaled; } }
-        public static float realtimeSinceStartup { get { return m_Unscaled; } }
-        public static float timeSinceLevelLoad { get { return m_Time; } }
         public static int frameCount { get { return m_Frame; } }
-        internal static void Advance() { m_Frame++; m_Time += deltaTime; m_Unscaled += FixedStep; }
-        internal static void Reset() { m_TimeScale = 1f; m_Time = 0; m_Unscaled = 0; m_Frame = 0; }
+        internal static void Advance() { m_Frame++; m_Time += deltaTime; }
+        internal static void Reset() { m_TimeScale = 1f; m_Time = 0; m_Frame = 0; }
     }
 }

@@ -7,8 +7,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum EventType { MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, KeyDown = 4, KeyUp = 5, ScrollWheel = 6, Repaint = 7, Layout = 8 }
-    public enum FocusType { Native = 0, Keyboard = 1, Passive = 2 }
+    public enum EventType { Repaint = 7 }
+    public enum FocusType { Native = 0 }
 
     public class Event
     {
@@ -20,25 +20,22 @@ namespace UnityEngine
     public static class GUIUtility
     {
         internal static int nextId;
-        public static int GetControlID(FocusType focus) { return ++nextId; }
         public static int GetControlID(FocusType focus, Rect position) { return ++nextId; }
     }
 
     // Records each texture drawn in the current frame.
     public static class GUI
     {
-        public struct Draw { public Rect position; public Texture texture; public Rect texCoords; }
+        public struct Draw { public Rect texCoords; }
         public static readonly List<Draw> Draws = new List<Draw>();
         internal static void BeginFrame() { Draws.Clear(); GUIUtility.nextId = 0; Event.current = new Event(); }
-        public static void DrawTexture(Rect position, Texture image) { Draws.Add(new Draw { position = position, texture = image, texCoords = new Rect(0, 0, 1, 1) }); }
-        public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords) { Draws.Add(new Draw { position = position, texture = image, texCoords = texCoords }); }
+        public static void DrawTexture(Rect position, Texture image) { Draws.Add(new Draw { texCoords = new Rect(0, 0, 1, 1) }); }
+        public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords) { Draws.Add(new Draw { texCoords = texCoords }); }
     }
 
-    public class AsyncOperation : YieldInstruction, IAsyncOperation
+    public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        bool IAsyncOperation.IsDone { get { return isDone; } }
         internal override bool Waiting { get { return !isDone; } }
     }
 
@@ -51,7 +48,6 @@ namespace UnityEngine
     public class AssetBundle : Object
     {
         internal string m_Text, m_Path;
-        public Object Load(string name, Type type) { return LoadAsset(name, type); }
         public Object LoadAsset(string name, Type type)
         {
             if (m_Text == null) return null;
@@ -60,19 +56,16 @@ namespace UnityEngine
             return type == null || type == typeof(GameObject) || type == typeof(Object) ? go : (Object)go.GetComponent(type);
         }
         public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest { asset = LoadAsset(name, type), isDone = true }; }
-        public AssetBundleRequest LoadAssetAsync(string name, Type type) { return LoadAsync(name, type); }
         public void Unload(bool unloadAllLoadedObjects) { m_Text = null; }
     }
 
     // Reads "jar:file://APK!/assets/NAME" from the zip file APK, or a plain file:// path.
-    public class WWW : IDisposable, IAsyncOperation
+    public class WWW : IAsyncOperation
     {
         public string url { get; private set; }
-        public string error { get; private set; }
         public byte[] bytes { get; private set; }
         public bool isDone { get { return true; } }
         bool IAsyncOperation.IsDone { get { return true; } }
-        public float progress { get { return 1f; } }
         public string text { get { return bytes != null ? System.Text.Encoding.UTF8.GetString(bytes) : ""; } }
         AssetBundle m_Bundle;
 
@@ -88,11 +81,11 @@ namespace UnityEngine
                 using (var zip = ZipFile.OpenRead(path.Substring(0, bang)))
                 {
                     var entry = zip.GetEntry(path.Substring(bang + 2));
-                    if (entry == null) { error = "404 Not Found"; return; }
+                    if (entry == null) return;
                     using (var s = entry.Open()) using (var m = new MemoryStream()) { s.CopyTo(m); bytes = m.ToArray(); }
                 }
             }
-            catch (Exception e) { error = e.Message; }
+            catch { }
         }
 
         public AssetBundle assetBundle
@@ -104,12 +97,11 @@ namespace UnityEngine
                 return m_Bundle;
             }
         }
-        public void Dispose() { }
     }
 
     // The Java side: com.unity3d.player.UnityPlayer.currentActivity records every Call; its Buy answers
     // through UnitySendMessage to the RechargeManager object on the next frame, unpaid unless a test said otherwise.
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         internal static bool payNext;
         static List<string[]> messages = new List<string[]>();
@@ -128,15 +120,12 @@ namespace UnityEngine
                 payNext = false;
             }
         }
-        public T Call<T>(string methodName, params object[] args) { Call(methodName, args); return default(T); }
         public T GetStatic<T>(string fieldName)
         {
             if (m_Class == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity" && typeof(T) == typeof(AndroidJavaObject))
                 return (T)(object)(activity ?? (activity = new AndroidJavaObject("activity")));
             return default(T);
         }
-        public void CallStatic(string methodName, params object[] args) { Call(methodName, args); }
-        public void Dispose() { }
 
         internal static void Deliver()
         {

@@ -183,14 +183,6 @@ namespace UnityEngine
         {
             invokes.Add(new Invocation { target = target, name = name, time = Time.time + delay });
         }
-        internal static void CancelInvoke(MonoBehaviour target, string name)
-        {
-            invokes.RemoveAll(i => i.target == (object)target && (name == null || i.name == name));
-        }
-        internal static bool IsInvoking(MonoBehaviour target, string name)
-        {
-            return invokes.Any(i => i.target == (object)target && i.name == name);
-        }
         static void RunInvokes()
         {
             foreach (var i in invokes.ToArray())

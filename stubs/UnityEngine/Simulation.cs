@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -11,18 +10,16 @@ namespace UnityEngine
     public static class Simulation
     {
         public static string AssetRoot = AppContext.BaseDirectory;
-        public static readonly List<string> Logs = new List<string>();
         public static readonly List<string> Errors = new List<string>();
         public static readonly List<string> Sounds = new List<string>();
         public static readonly List<string> JavaCalls = new List<string>();
         public static bool Quitted { get; internal set; }
-        public static bool EchoLogs;
 
         // A clean player: no objects, time 0, no input, nothing recorded; saves reloaded from PlayerPrefs.FilePath.
         public static void Reset()
         {
             Scene.Clear(); Coroutines.Clear(); Prefabs.Clear(); Physics.Clear(); Time.Reset(); Input.Reset();
-            Logs.Clear(); Errors.Clear(); Sounds.Clear(); JavaCalls.Clear();
+            Errors.Clear(); Sounds.Clear(); JavaCalls.Clear();
             LayerMask.names = null; RenderSettings.Reset(); AndroidJavaObject.Reset(); PlayerPrefs.Reload();
             Quitted = false;
         }
@@ -51,22 +48,9 @@ namespace UnityEngine
         }
         // The billing stand-in answers the next purchase as paid; only a test calls this.
         public static void PayNextPurchase() { AndroidJavaObject.payNext = true; }
-
-        internal static void Record(string kind, string message)
-        {
-            Logs.Add(kind + ": " + message);
-            if (kind != "Log" && kind != "Warning") Errors.Add(message);
-            if (EchoLogs) Console.Error.WriteLine(kind + ": " + message);
-        }
     }
 
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow, Mouse0 = 323, Mouse1, Mouse2
-    }
+    public enum KeyCode { Escape = 27, A = 97, D = 100, S = 115, W = 119 }
 
     public static class Input
     {
@@ -82,31 +66,21 @@ namespace UnityEngine
         }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
         public static bool anyKeyDown { get { return down.Count > 0 || mouseDown; } }
-        public static bool anyKey { get { return held.Count > 0 || mouseHeld; } }
         public static Vector3 mousePosition { get { return mouse; } }
         public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-        public static int touchCount { get { return 0; } }
     }
 
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
-    }
+    public enum RuntimePlatform { WindowsEditor = 7, Android = 11 }
 
     public static class Application
     {
         public static RuntimePlatform platform = RuntimePlatform.WindowsEditor;
         static string m_DataPath;
         public static string dataPath { get { return m_DataPath ?? Simulation.AssetRoot; } set { m_DataPath = value; } }
-        public static string persistentDataPath { get { return Directory.GetCurrentDirectory(); } }
         public static bool runInBackground;
-        public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
-        public static int targetFrameRate;
         // Sends OnApplicationQuit, writes PlayerPrefs and ends the host's loop.
         public static void Quit()
         {
@@ -120,17 +94,15 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width = 800, height = 480;
-        public static float dpi { get { return 160f; } }
     }
 
     public static class Debug
     {
-        public static void Log(object message) { Simulation.Record("Log", "" + message); }
-        public static void LogWarning(object message) { Simulation.Record("Warning", "" + message); }
-        public static void LogError(object message) { Simulation.Record("Error", "" + message); }
-        public static void LogException(Exception e) { Simulation.Record("Exception", e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
+        public static void Log(object message) { }
+        public static void LogWarning(object message) { }
+        public static void LogError(object message) { Simulation.Errors.Add("" + message); }
+        public static void LogException(Exception e) { Simulation.Errors.Add(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
         public static void Break() { }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
     }
 
     // Saved values, kept in a JSON file (FilePath) that is read on first use and written by Save or at quit.
@@ -157,19 +129,10 @@ namespace UnityEngine
         }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { var v = Get(key, 'i'); return v != null ? int.Parse(v) : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue)
-        {
-            var v = Get(key, 'f'); return v != null ? float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : defaultValue;
-        }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key, 's') ?? defaultValue; }
         public static void SetInt(string key, int value) { Values[key] = "i:" + value; }
-        public static void SetFloat(string key, float value) { Values[key] = "f:" + value.ToString(System.Globalization.CultureInfo.InvariantCulture); }
         public static void SetString(string key, string value) { Values[key] = "s:" + value; }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
     }
 }
