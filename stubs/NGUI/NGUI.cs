@@ -37,7 +37,8 @@ public class UISlider : MonoBehaviour
 public class UIButtonColor : MonoBehaviour
 {
     public enum State { Normal, Pressed = 2 }
-    public void SetState(State state, bool immediate) { }
+    public State state;
+    public void SetState(State state, bool immediate) { this.state = state; }
 }
 
 public class UIButton : UIButtonColor { }

@@ -26,11 +26,11 @@ namespace UnityEngine
     // Records each texture drawn in the current frame.
     public static class GUI
     {
-        public struct Draw { public Rect texCoords; }
+        public struct Draw { public Rect position; public Texture texture; public Rect texCoords; }
         public static readonly List<Draw> Draws = new List<Draw>();
         internal static void BeginFrame() { Draws.Clear(); GUIUtility.nextId = 0; Event.current = new Event(); }
-        public static void DrawTexture(Rect position, Texture image) { Draws.Add(new Draw { texCoords = new Rect(0, 0, 1, 1) }); }
-        public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords) { Draws.Add(new Draw { texCoords = texCoords }); }
+        public static void DrawTexture(Rect position, Texture image) { Draws.Add(new Draw { position = position, texture = image, texCoords = new Rect(0, 0, 1, 1) }); }
+        public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords) { Draws.Add(new Draw { position = position, texture = image, texCoords = texCoords }); }
     }
 
     public class AsyncOperation : YieldInstruction
@@ -72,20 +72,16 @@ namespace UnityEngine
         public WWW(string url)
         {
             this.url = url;
-            try
+            string path = url;
+            foreach (var p in new[] { "jar:file://", "file://" }) if (path.StartsWith(p)) { path = path.Substring(p.Length); break; }
+            int bang = path.IndexOf("!/");
+            if (bang < 0) { bytes = File.ReadAllBytes(path); return; }
+            using (var zip = ZipFile.OpenRead(path.Substring(0, bang)))
             {
-                string path = url;
-                foreach (var p in new[] { "jar:file://", "file://" }) if (path.StartsWith(p)) { path = path.Substring(p.Length); break; }
-                int bang = path.IndexOf("!/");
-                if (bang < 0) { bytes = File.ReadAllBytes(path); return; }
-                using (var zip = ZipFile.OpenRead(path.Substring(0, bang)))
-                {
-                    var entry = zip.GetEntry(path.Substring(bang + 2));
-                    if (entry == null) return;
-                    using (var s = entry.Open()) using (var m = new MemoryStream()) { s.CopyTo(m); bytes = m.ToArray(); }
-                }
+                var entry = zip.GetEntry(path.Substring(bang + 2));
+                if (entry == null) return;
+                using (var s = entry.Open()) using (var m = new MemoryStream()) { s.CopyTo(m); bytes = m.ToArray(); }
             }
-            catch { }
         }
 
         public AssetBundle assetBundle
