@@ -80,6 +80,7 @@ public class ModeTests
     public void DeathOpensTheFailPanelReliveForDiamondsThenCloseShowsTheRecordAndCreditsGold()
     {
         var game = Boot(diamonds: 30);
+        int feed = DataManager.instance.GetItemCount(ItemID.Feed), multiply = DataManager.instance.GetItemCount(ItemID.Multiply);
         // Left: obstacle (life 2); middle: treasure and coins; right: the step-2 QTE left unanswered kills.
         game.Do("tap BtnEndless;wait 2.5;key A;wait 1.5;key D;wait 4;key D");
         Assert.False(game.Active("Life/Life_3"));
@@ -110,13 +111,20 @@ public class ModeTests
         Assert.Equal("Bonus +0", game.Label("ScoreAddLabel"));
         Assert.Equal("×1", game.Label("rewardItemLabel"));
         Assert.Matches("^×[1-9][0-9]?$", game.Label("rewardGoldLabel"));
-        Assert.Equal(5005, game.Money(MoneyTypes.Gold));
-        Assert.Contains("{\"Key\":2,\"Value\":5005}", game.Saved("Moneys"));
+        int gold = 5005 + int.Parse(game.Label("rewardGoldLabel").Substring(1));
+        var item = System.Enum.Parse<ItemID>(game.Sprite("rewardItemIcon").Substring("Item_Icon_".Length));
+        int count = (item == ItemID.Feed ? feed : multiply) + 1;
+        Assert.Equal(gold, game.Money(MoneyTypes.Gold));
+        Assert.Equal(count, DataManager.instance.GetItemCount(item));
+        Assert.Contains("{\"Key\":2,\"Value\":" + gold + "}", game.Saved("Moneys"));
 
         game.Do("tap EndlessRecordPanel/Btn_Close");
         Assert.True(game.Shown("SelectPanel"));
         Assert.False(game.Shown("EndlessRecordPanel"));
-        Assert.Equal("5005", game.Label("SelectPanel/GoldLabel"));
+        Assert.Equal(gold.ToString(), game.Label("SelectPanel/GoldLabel"));
+        game.Restart();
+        Assert.Equal(gold, game.Money(MoneyTypes.Gold));
+        Assert.Equal(count, DataManager.instance.GetItemCount(item));
         Assert.Empty(Simulation.Errors);
     }
 
@@ -154,7 +162,8 @@ public class ModeTests
 
         game.Do("tap OkBtn");
         Assert.True(game.Shown("SelectPanel"));
-        Assert.Equal(5020, game.Money(MoneyTypes.Gold));
+        // The run's 20 gold and the gold rolled (seed 1) for its treasures.
+        Assert.Equal(5058, game.Money(MoneyTypes.Gold));
         Assert.Contains("\"entry\":1,\"recScore\":340,\"objectiveCurArg\":300.0,\"objectiveCurStar\":3,\"objectiveRecStar\":3", game.Saved("Stages"));
         game.Do("tap BtnStage");
         Assert.True(game.Active("Stage_1/Pass"));

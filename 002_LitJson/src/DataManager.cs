@@ -1114,8 +1114,11 @@ public class DataManager : IManager
 		int add_score = score * (int)instance.RunningGamer.GetState (ModifyStateType.AdditionScore);
 		gamer.SetScore (score + add_score);
 		gamer.SetAddScore (add_score);
-		// The gold picked up during the run is credited together with its bonus.
-		instance.AddMoney (MoneyTypes.Gold, glod + add_gold);
+		// The gold picked up during the run is credited together with its bonus and the rewards.
+		instance.AddMoney (MoneyTypes.Gold, glod + add_gold + gamer.GetRewardGold ());
+		Item reward = gamer.GetRewardItem ();
+		if (reward.count > 0)
+			instance.AddItem (new Item { entry = reward.entry, count = reward.count });
 		if (GameMain.GameMode == GameModes.Stage)
 		{
 			instance.PassStage (SelectStage, score + add_score);
