@@ -159,6 +159,7 @@ public class ModeTests
         Assert.False(RunnerController.instance.running);
         Assert.True(game.Active("Stars/star3"));
         Assert.Equal("20", game.Label("StageWinPanel/GoldLabel"));
+        Assert.Equal("340", game.Label("StageWinPanel/ScoreLabel"));
 
         game.Do("tap OkBtn");
         Assert.True(game.Shown("SelectPanel"));

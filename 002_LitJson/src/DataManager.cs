@@ -1094,13 +1094,9 @@ public class DataManager : IManager
 		}
 	}
 
-	void OnGameExit()
+	// Sets the run's score from its distance and gold with their bonuses; returns the gold with its bonus.
+	public int UpdateScore()
 	{
-		// Rewards are rolled before the score is built, from the treasure count of the run that
-		// just ended. OnGameReady later clears them, so they must be read before the next Ready.
-		gamer.RandomRewards ();
-		AddAchievement( AchievementType.RunDistance, gamer.GetDistance ());
-		AddAchievement( AchievementType.CollectTreasure, gamer.GetTreasureNum ());
 		int glod = RunningGamer.GetGold ();
 		// GetState returns a ModifyState object, so this line depends on a conversion to int
 		// defined on ModifyState, not in this file; with a truncating conversion, a bonus below 1
@@ -1114,14 +1110,25 @@ public class DataManager : IManager
 		int add_score = score * (int)instance.RunningGamer.GetState (ModifyStateType.AdditionScore);
 		gamer.SetScore (score + add_score);
 		gamer.SetAddScore (add_score);
+		return glod + add_gold;
+	}
+
+	void OnGameExit()
+	{
+		// Rewards are rolled before the score is built, from the treasure count of the run that
+		// just ended. OnGameReady later clears them, so they must be read before the next Ready.
+		gamer.RandomRewards ();
+		AddAchievement( AchievementType.RunDistance, gamer.GetDistance ());
+		AddAchievement( AchievementType.CollectTreasure, gamer.GetTreasureNum ());
+		int gold = UpdateScore ();
 		// The gold picked up during the run is credited together with its bonus and the rewards.
-		instance.AddMoney (MoneyTypes.Gold, glod + add_gold + gamer.GetRewardGold ());
+		instance.AddMoney (MoneyTypes.Gold, gold + gamer.GetRewardGold ());
 		Item reward = gamer.GetRewardItem ();
 		if (reward.count > 0)
 			instance.AddItem (new Item { entry = reward.entry, count = reward.count });
 		if (GameMain.GameMode == GameModes.Stage)
 		{
-			instance.PassStage (SelectStage, score + add_score);
+			instance.PassStage (SelectStage, gamer.GetScore ());
 		}
 		SaveDB ();
 	}
