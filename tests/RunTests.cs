@@ -43,6 +43,7 @@ public class RunTests
             at(times[i]);
             Assert.True(game.Shown("GuidePanel"));
             Assert.Equal(new[] { arrows[i] }, arrows.Where(a => game.Active("GuidePanel/" + a)));
+            Assert.Contains("[GuidePanel] | sprites: Arrow_" + arrows[i], game.Host.Describe());
             if (i == 2) Assert.Equal(0, PlayerPrefs.GetInt("PassGuide"));
         }
         Assert.Equal(1, PlayerPrefs.GetInt("PassGuide"));

@@ -60,6 +60,7 @@ public class SceneryTests
         var pet = RunnerController.instance.transform.Find("Plane/PetPoint/Pet").GetComponent<Animation>();
         Assert.True(pet.IsPlaying("Idle"));
         game.Do("wait 2.8");
+        Assert.True(pet.IsPlaying("Idle"));
         Assert.False(pet.IsPlaying("Show"));
         game.Do("wait 0.4");
         Assert.True(pet.IsPlaying("Show"));

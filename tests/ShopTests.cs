@@ -67,6 +67,7 @@ public class ShopTests
         Assert.Equal("4000", game.Label("SelectPanel/GoldLabel"));
         Assert.False(game.Active("SelectPanel/BtnBuy"));
         Assert.True(game.Active("SelectPanel/BtnUpgrade"));
+        Assert.False(game.Active("rechargePrice/RechargeLabel"));
         Assert.Contains("{\"entry\":2,\"level\":1}", game.Saved("Players"));
         Assert.Contains("{\"Key\":2,\"Value\":4000}", game.Saved("Moneys"));
         Assert.Empty(Simulation.JavaCalls);
