@@ -5,12 +5,7 @@ public class ModeTests
 {
     static Play Boot(int diamonds = 200, string stages = null)
     {
-        return new Play(save: p =>
-        {
-            p("PassGuide", 1); p("PlayGame", 1); p("BuyPackage", 1);
-            p("Moneys", "[{\"Key\":2,\"Value\":5000},{\"Key\":3,\"Value\":" + diamonds + "}]");
-            if (stages != null) p("Stages", stages);
-        });
+        return PetTests.Boot(5000, diamonds, stages == null ? new string[0] : new[] { "Stages=" + stages });
     }
 
     static void UntilDead()
