@@ -27,6 +27,9 @@ public class ModeTests
 
         game.Do("tap ItemMagnet");
         Assert.Equal("0", game.Label("ItemMagnetLabel"));
+        // Used again while running, the magnet counts its 5 s once more from the start.
+        game.Do("wait 3");
+        Assert.Equal("Magnet", game.Label("BuffTime/NameLabel"));
         game.Do("tap ItemMagnet");
         Assert.True(game.Shown("ShopPanel"));
         Assert.True(game.Active("ShopPanel/ItemPage"));

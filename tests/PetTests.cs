@@ -164,5 +164,13 @@ public class PetTests
         Assert.Equal("Flare", game.Label("Pet_2/HatchGroup/NameLabel"));
         Assert.Equal("0/3", game.Label("Pet_2/HatchGroup/ProgressLabel"));
         Assert.Empty(Simulation.Errors);
+
+        // A level past the last row still draws the pet and its buttons, without feed progress.
+        game = Boot(0, 0, "Pets=[{\"entry\":1,\"status\":2,\"hatch\":2,\"feed\":0,\"level\":4}]");
+        game.Do("tap BtnPet; tap EggBtn");
+        Assert.Equal("Lv.4", game.Label("Pet_1/FeedGroup/LevelLabel"));
+        Assert.False(game.Active("Pet_1/FeedGroup/CurLevel"));
+        Assert.True(game.Active("Pet_1/FeedGroup/ActiveBtn"));
+        Assert.Empty(Simulation.Errors);
     }
 }

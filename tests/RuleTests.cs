@@ -10,7 +10,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void StatsAreBasePlusAddsTimesOnePlusMulsAndBonusesTruncate()
+    public void StatsAreBasePlusAddsTimesOnePlusMulsAndFractionalBonusesCount()
     {
         // Player 1 level 4: SprintTime Mul 0.5; pet 3 level 3: MultiplyTime +2, SprintTime +2.
         var game = Boot("[{\"entry\":1,\"level\":4}]", "{\"selectPlayer\":1,\"selectPet\":3}", "[{\"entry\":3,\"status\":2,\"level\":3}]");
@@ -26,11 +26,30 @@ public class RuleTests
         gamer = DataManager.instance.RunningGamer;
         Assert.Equal(5, gamer.GetGold());
         Assert.Equal(2, (int)gamer.GetState(ModifyStateType.AdditionGold));
-        gamer.GetState(ModifyStateType.AdditionGold).TotalValue = 2.9f;
-        gamer.GetState(ModifyStateType.AdditionScore).TotalValue = 0.9f;
+        // Fractional bonuses count; only the product is truncated: 5 * 2.5 = 12.5 gives 12.
+        gamer.GetState(ModifyStateType.AdditionGold).TotalValue = 2.5f;
+        gamer.GetState(ModifyStateType.AdditionScore).TotalValue = 0.5f;
         game.Do("tap PauseBtn");
-        Assert.Equal("15", game.Label("PausePanel/GoldLabel"));
-        Assert.Equal("" + (gamer.GetDistance() + 30), game.Label("PausePanel/ScoreLabel"));
+        Assert.Equal("17", game.Label("PausePanel/GoldLabel"));
+        int score = gamer.GetDistance() + 34;
+        Assert.Equal("" + (score + score / 2), game.Label("PausePanel/ScoreLabel"));
+        Assert.Equal(17, DataManager.instance.UpdateScore());
+        Assert.Equal(score + score / 2, gamer.GetScore());
+        Assert.Empty(Simulation.Errors);
+    }
+
+    [Fact]
+    public void ASaveWithNoPlayerLoadsAndALevelWithNoRowRunsWithNoLifeSoTheFirstHitKills()
+    {
+        // No player owned and none chosen: loading goes on and the gift player is offered.
+        var game = Boot("[]", "{\"selectPlayer\":0,\"selectPet\":0}");
+        Assert.Equal("Ace", game.Label("SelectPanel/NameLabel"));
+        Assert.Empty(Simulation.Errors);
+
+        // Level 6 has no row: the run starts with no life, and the left lane's obstacle kills.
+        game = Boot("[{\"entry\":1,\"level\":6}]", "{\"selectPlayer\":1,\"selectPet\":0}");
+        game.Do("tap BtnEndless;wait 2.6;key A;wait 1.5");
+        Assert.True(GameMain.FixStatus(GameStatuses.Dead));
         Assert.Empty(Simulation.Errors);
     }
 

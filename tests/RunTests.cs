@@ -159,6 +159,18 @@ public class RunTests
     }
 
     [Fact]
+    public void AStepWithOnlyGuidePlatformsSpawnsNoPlatformOnceTheGuideIsPassed()
+    {
+        var game = Passed();
+        var step2 = DataManager.instance.endlessPlatformData.GetData(2).PlatformList;
+        step2.Clear();
+        step2.Add(1);
+        Go(game)(3.1f);
+        Assert.Equal("Platform_1", Platforms);
+        Assert.Equal(new[] { "platform 0 is not exist!" }, Simulation.Errors);
+    }
+
+    [Fact]
     public void LeftLaneObstaclesBleedAndHurtThenMagnetSlowAndSprintBuffsRunTheirTime()
     {
         var game = Passed();
@@ -248,9 +260,10 @@ public class RunTests
         Assert.False(game.Active("BuffTime"));
         Assert.False(R.buffList.IsAffect<InvincibleBuff>());
 
-        // The next QTE (QteCamera, S) gets no key: the runner dies on leaving it.
+        // The next QTE (QteCamera, S) gets only an upward swipe, which still jumps: the runner dies on leaving it.
         at(8.6f);
         Assert.True(game.Active("QtePanel/Down"));
+        Assert.Contains("sound: once ControlJump", game.Do("swipe 10 100"));
         for (int i = 0; i < 150 && R.running; i++) Simulation.Step();
         Assert.False(R.running);
         Assert.False(game.Shown("GamingPanel"));

@@ -85,6 +85,9 @@ public class ShopTests
         game.Do("tap BtnCancel");
         Assert.False(game.Shown("PromptPanel"));
         Assert.True(GameMain.FixStatus(GameStatuses.Ready));
+        // Stage's one-button prompt only closes: the cancelled unlock does not run again.
+        game.Do("tap BtnStage; tap BtnEnter");
+        Assert.False(game.Shown("PromptPanel"));
 
         // Too little gold: the confirmed unlock turns into the character's recharge prompt.
         game.Do("tap BtnEndless; tap BtnEnter");

@@ -35,7 +35,9 @@ public abstract class BaseBuff :MonoBehaviour
     public void Play()
     {
         // OnBegin must run first. Subclasses set effectID and duration there, and initEffect and
-        // Cancel then read them.
+        // Cancel then read them. A countdown left from an earlier Play is stopped first, so a buff
+        // added again runs its full duration once.
+        StopAllCoroutines();
         OnBegin();
         initEffect();
 

@@ -42,10 +42,9 @@ public class DataManager : IManager
 			}
 			int pl_level = DataManager.instance.GetPlayerLevel (custom.selectPlayer);
 			PlayerLevelDataEntry pld = PlayerLevelData.GetData (custom.selectPlayer, pl_level);
-			// pld is used here before the null check below, so a missing level entry for the
-			// chosen player throws at this line. The later null check and the life assignment at
-			// the end rely on it being present.
-			ModifyStateDataEntry pmd = DataManager.instance.modifyStateData.GetData (pld.modifyEntry);
+			// A player level with no row (e.g. an unowned player at level 0) gives no modifier and
+			// no life.
+			ModifyStateDataEntry pmd = pld == null ? null : DataManager.instance.modifyStateData.GetData (pld.modifyEntry);
 			ModifyState pms = null;
 			if (pld != null && pmd != null && modify_states.TryGetValue (pmd.stateType, out pms) )
 			{
@@ -91,8 +90,11 @@ public class DataManager : IManager
 				// Example: base 10, Add 5, Mul 0.5 gives (10 + 5) * 1.5 = 22.5.
 				ms.TotalValue = (ms.BaseValue+ms.AddValue) * ms.MulValue;
 			}
-			m_life = pld.life;
-			init_life = pld.life;
+			if (pld != null)
+			{
+				m_life = pld.life;
+				init_life = pld.life;
+			}
 		}
 
 		public void RandomRewards()
@@ -238,9 +240,8 @@ public class DataManager : IManager
 				return;
 			m_life -= life;
 			GameMain.HandlerGameEvent (GameEvent.ReduceLife);
-			// Death is tested only on exactly zero. A hit that takes more than the remaining life
-			// drives m_life below zero and calls Hurt instead of Dead.
-			if (m_life == 0)
+			// Any life left at or below zero is death, so a hit larger than the remaining life kills.
+			if (m_life <= 0)
 			{
 				RunnerController.instance.Dead();
 			}
@@ -545,8 +546,8 @@ public class DataManager : IManager
 		// new Custom stay in place.
 		if (cs.selectPlayer == 0) {
 			// A saved choice of 0 means nothing is chosen yet, so the first owned player is used.
-			// First() throws if no players are owned, and the saved pet is ignored in this branch.
-			custom.selectPlayer = playerDic.First().Key;
+			// With no player owned yet it stays 0; the saved pet is ignored in this branch.
+			custom.selectPlayer = playerDic.Keys.FirstOrDefault();
 		} else {
 			custom.selectPlayer = cs.selectPlayer;
 			custom.selectPet = cs.selectPet;
@@ -1098,16 +1099,15 @@ public class DataManager : IManager
 	public int UpdateScore()
 	{
 		int glod = RunningGamer.GetGold ();
-		// GetState returns a ModifyState object, so this line depends on a conversion to int
-		// defined on ModifyState, not in this file; with a truncating conversion, a bonus below 1
-		// adds no gold at all.
-		int add_gold = glod * (int)RunningGamer.GetState (ModifyStateType.AdditionGold);
+		// The bonus is read as a float, so a fractional bonus such as 0.5 adds half the gold; only
+		// the product is truncated.
+		int add_gold = (int)(glod * (float)RunningGamer.GetState (ModifyStateType.AdditionGold));
 		int distance = instance.RunningGamer.GetDistance ();
 		int score = distance + (glod + add_gold) * 2;
 		// Same pattern as the gold bonus: the score bonus is the base score times the
-		// AdditionScore state cast to int. Example: distance 1200 and gold 50 with no gold bonus
+		// AdditionScore state, truncated. Example: distance 1200 and gold 50 with no gold bonus
 		// give score 1200 + 100 = 1300; a state worth 1 doubles the total to 2600.
-		int add_score = score * (int)instance.RunningGamer.GetState (ModifyStateType.AdditionScore);
+		int add_score = (int)(score * (float)instance.RunningGamer.GetState (ModifyStateType.AdditionScore));
 		gamer.SetScore (score + add_score);
 		gamer.SetAddScore (add_score);
 		return glod + add_gold;

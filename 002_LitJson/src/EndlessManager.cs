@@ -40,12 +40,13 @@ public class EndlessManager : PlatformManager
         if (data == null) return 0;
 
         // After the guide is passed, a random normal platform is chosen; Random.Range with ints
-        // excludes the upper bound, so the index stays in range when the list is non-empty.
+        // excludes the upper bound, so the index stays in range when the list is non-empty, and a
+        // step with no normal platform gives 0.
         if (DataManager.instance.IsPassGuide())
         {
             List<int> normalPlatforms = EndlessPlatformData.GetNormalPlatforms(step);
             int randomIndex = UnityEngine.Random.Range(0, normalPlatforms.Count);
-            return normalPlatforms.ElementAt(randomIndex);
+            return normalPlatforms.ElementAtOrDefault(randomIndex);
         }
         else
         {

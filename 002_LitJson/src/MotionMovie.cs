@@ -6,8 +6,9 @@ public class MotionMovie : MonoBehaviour
 
     public void Motion()
     {
-        // Handlers are added on every call, so calling Motion more than once makes them fire
-        // repeatedly.
+        // Handlers from an earlier call are removed first, so each fires once per animation.
+        moviePath.AnimationStarted -= BeginMovePath;
+        moviePath.AnimationFinished -= EndMovePath;
         moviePath.AnimationStarted += BeginMovePath;
         moviePath.AnimationFinished += EndMovePath;
 

@@ -19,15 +19,15 @@ public class PausePanel : IView
   {
 
     int gold = DataManager.instance.RunningGamer.GetGold();
-    // The modifier is cast to int before multiplying. A fractional bonus such as 0.5 becomes 0,
-    // and 1.5 becomes 1.
-    int goldMod = gold * (int)DataManager.instance.RunningGamer.GetState(ModifyStateType.AdditionGold);
+    // The modifier is read as a float and only the product is truncated, so a bonus of 0.5 adds
+    // half the gold.
+    int goldMod = (int)(gold * (float)DataManager.instance.RunningGamer.GetState(ModifyStateType.AdditionGold));
     int distance = DataManager.instance.RunningGamer.GetDistance();
 
     // Score is distance plus twice the boosted gold. For example, 300 m and 40 gold with no bonus
     // gives 300 + 80 = 380.
     int score = distance + (gold + goldMod) * 2;
-    int scoreMod = score * (int)DataManager.instance.RunningGamer.GetState(ModifyStateType.AdditionScore);
+    int scoreMod = (int)(score * (float)DataManager.instance.RunningGamer.GetState(ModifyStateType.AdditionScore));
 
 
     scoreLabel.text = (score + scoreMod).ToString();

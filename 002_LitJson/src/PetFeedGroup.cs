@@ -130,10 +130,13 @@ public class PetFeedGroup : PetGroup
         PetDataEntry petEntry = DataManager.instance.petData.GetData(PetEntry);
         levelLabel.text = "Lv." + pet.level;
         needLevelLabel.text = DataManager.instance.GetUseNeedLevel(petEntry.needLevel);
-        // This uses the current level row, so it is reached only when that row exists; the ratio
+        // This uses the current level row, so it is drawn only when that row exists; the ratio
         // is a float, e.g. 3 of 10 feed gives 0.3.
-        feedSlider.value = (float)pet.feed / entry.needFeedValue;
-        feedLabel.text = pet.feed + "/" + entry.needFeedValue;
+        if (entry != null)
+        {
+            feedSlider.value = (float)pet.feed / entry.needFeedValue;
+            feedLabel.text = pet.feed + "/" + entry.needFeedValue;
+        }
         // The old preview is destroyed at once, not at frame end, so the FindChild("Pet") lookup
         // never finds two models under the point.
         Transform child = point.FindChild("Pet");

@@ -26,7 +26,7 @@ public class PetPage
         eggHatchGroup   = new EggHatchGroup(hatchGroup);
         petFeedGroup    = new PetFeedGroup(feedGroup);
 
-        // A status change of any pet redraws this page for whichever entry it last showed.
+        // A status change of any pet redraws this page, while shown, for the entry it shows.
         GameMain.RegisterGameEvent(GameEvent.PetStatusChange, UpadtePet);
     }
 
@@ -40,11 +40,17 @@ public class PetPage
     public void Show(int entry)
     {
         petEntry = entry;
+        pageObj.SetActive(true);
         UpadtePet();
     }
 
     private void UpadtePet()
     {
+        // A hidden page ignores status changes until it is shown again.
+        if (!pageObj.activeSelf)
+        {
+            return;
+        }
         Pet pet = DataManager.instance.GetPet(petEntry);
         // A null pet means the egg is not collected yet.
         if (pet == null)

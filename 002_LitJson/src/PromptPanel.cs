@@ -40,12 +40,14 @@ public class PromptPanel : IView
 	}
 
     /// <summary>
-    /// The one-button form leaves the previous handlers in place, so a later click can still run
-    /// the handlers stored by an earlier two-button prompt.
+    /// The one-button form clears the handlers of an earlier two-button prompt, so its buttons
+    /// only close it.
     /// </summary>
     private void OnPopMessage1(string content)
     {
         this.popLabel.text = content;
+        this.m_SureHandler = null;
+        this.m_CancelHander = null;
     }
 
     private void OnPopMessage2(string content, PromptHandler sureHandler, PromptHandler cancelHandler)

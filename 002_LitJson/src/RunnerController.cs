@@ -222,9 +222,12 @@ public class RunnerController
 
 		mTransform.position += pos - mLastPosOnSpline;
 
-		//for input
-		CheckKeyInput();
-		CheckTouchInput();
+		//for input; with a motion trigger, UpdateMotion has already read this frame's input
+		if (motionMovieTrigger == null)
+		{
+			CheckKeyInput();
+			CheckTouchInput();
+		}
 
 		// After a lane switch the target point is taken from the new spline at its nearest point,
 		// so the runner closes the gap instead of snapping to it.

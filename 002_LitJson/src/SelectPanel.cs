@@ -195,11 +195,11 @@ public class SelectPanel : IView
         }
 
         // Unowned characters preview the stats of level 1. Life icons with index 0..life-1 are
-        // lit, e.g. life 3 lights the first three.
+        // lit, e.g. life 3 lights the first three; a level with no row lights none.
         PlayerLevelDataEntry levelData = PlayerLevelData.GetData(id, (level == 0) ? 1 : level);
         for (int i = 0; i < lifeList.Count; ++ i)
         {
-            this.lifeList[i].gameObject.SetActive(levelData.life - 1 >= i);
+            this.lifeList[i].gameObject.SetActive(levelData != null && levelData.life - 1 >= i);
         }
 
         for (int i = 0; i < qualityList.Count; ++i)

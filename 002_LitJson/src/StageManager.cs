@@ -38,7 +38,7 @@ public class StageManager : PlatformManager
         {
             List<int> normalPlatforms = StagePlatformData.GetNormalPlatforms(DataManager.instance.SelectStage, step);
             int randIndex = UnityEngine.Random.Range(0, normalPlatforms.Count);
-            return normalPlatforms.ElementAt(randIndex);
+            return normalPlatforms.ElementAtOrDefault(randIndex);
         }
         else
         {
