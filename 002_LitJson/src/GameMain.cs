@@ -89,6 +89,7 @@ public class GameMain : MonoBehaviour
         CurLoadingProgress += 1.0f;
         // Passing false unloads the bundle data but keeps the already instantiated object.
         www.assetBundle.Unload(false);
+        www.Dispose();
         www = null;
     }
     void OnGUI()

@@ -16,6 +16,7 @@ public class GuidePanel : IView
   /// Static and shared. Callers fill in which direction hints to show before this panel is shown.
   /// </summary>
   public static List<InputDirections> qteDirs = new List<InputDirections>();
+  IEnumerator hideGuides;
   protected override void OnStart()
   {
     GameObject panel = GUIManager.instance.GetUIPrefab("GuidePanel");
@@ -44,8 +45,10 @@ public class GuidePanel : IView
     }
 
     // Every hint is hidden 2 real seconds after showing. WaitForSeconds is scaled time, so it
-    // stalls while timeScale is 0.
-    GUIManager.instance.StartCoroutine(HideGuides());
+    // stalls while timeScale is 0. The timer of an earlier show is stopped first.
+    OnHide();
+    hideGuides = HideGuides();
+    GUIManager.instance.StartCoroutine(hideGuides);
   }
 
   IEnumerator HideGuides()
@@ -59,8 +62,11 @@ public class GuidePanel : IView
 
   protected override void OnHide()
   {
-    // Stopping a new enumerator instance does not match the one started in OnShow.
-    GUIManager.instance.StopCoroutine(this.HideGuides());
+    // Stops the timer started in OnShow, so it cannot hide hints shown again later.
+    if (hideGuides != null)
+    {
+      GUIManager.instance.StopCoroutine(hideGuides);
+    }
   }
 
   protected override void OnClick(UnityEngine.GameObject sender)

@@ -11,6 +11,7 @@ public class ShowTips
     private TweenAlpha alpha;
     private TweenScale scale;
     private GameObject distance;
+    private IEnumerator hideTips;
     #endregion
 
     public ShowTips(GameObject go)
@@ -34,9 +35,13 @@ public class ShowTips
         // Tweens restart from their start values so a repeated tip replays the animation.
         scale.ResetToBeginning();
         alpha.ResetToBeginning();
-        // Each call starts its own hide timer, so an earlier timer can hide a later tip before its
-        // three seconds end.
-        GUIManager.instance.StartCoroutine(HideTips());
+        // An earlier tip's hide timer is stopped, so each tip shows its full three seconds.
+        if (hideTips != null)
+        {
+            GUIManager.instance.StopCoroutine(hideTips);
+        }
+        hideTips = HideTips();
+        GUIManager.instance.StartCoroutine(hideTips);
     }
 
     private IEnumerator HideTips()

@@ -93,6 +93,9 @@ namespace UnityEngine
                 return m_Bundle;
             }
         }
+
+        // Releases the downloaded data and the bundle made from it.
+        public void Dispose() { bytes = null; m_Bundle = null; }
     }
 
     // The Java side: com.unity3d.player.UnityPlayer.currentActivity records every Call; its Buy answers
