@@ -58,7 +58,7 @@ public abstract class BaseBuff :MonoBehaviour
         //过几秒后
         while( duration > 0)
         {
-            duration -= 1 * Time.deltaTime;
+            duration -= Time.deltaTime;
             UpdateTime();
             yield return 0;
         }

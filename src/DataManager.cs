@@ -110,7 +110,7 @@ public class DataManager : IManager
 			rewardItem.count = treasure;
 			// One random roll per treasure. Range(1,50) with int arguments excludes 50, so each
 			// treasure adds 1 to 49 gold. Zero treasures leave reward_gold unchanged.
-			for (int rand_value = 0; rand_value < treasure; rand_value++)
+			for (int i = 0; i < treasure; i++)
 			{
 				reward_gold+=UnityEngine.Random.Range(1,50);
 			}
@@ -188,11 +188,11 @@ public class DataManager : IManager
 			// Fires TipsDistance once each time the run crosses a new whole 1000 units. Example:
 			// going from 1990 to 2010 raises tips_distance from 1000 to 2000. The cast binds
 			// before the division, so the float is truncated first.
-			int tipdis = (int)m_distance/1000;
-			int tips1 = (int)tips_distance/1000;
-			if (tipdis > tips1)
+			int distanceThousands = (int)m_distance/GlobalDefine.TipsDistance;
+			int tippedThousands = (int)tips_distance/GlobalDefine.TipsDistance;
+			if (distanceThousands > tippedThousands)
 			{
-				tips_distance = tipdis*1000;
+				tips_distance = distanceThousands*GlobalDefine.TipsDistance;
 				GameMain.HandlerGameEvent (GameEvent.TipsDistance);
 			}
 			// These calls only count distance toward objectives while the matching buff is active
@@ -437,7 +437,7 @@ public class DataManager : IManager
 		LoadPlayers ();
 		LoadItems ();
 		LoadPets ();
-		LoadMaps ();
+		LoadStages ();
 		LoadQuests ();
 		LoadMoneys ();
 		LoadRecords ();
@@ -483,17 +483,17 @@ public class DataManager : IManager
 		}
 	}
 
-	private void LoadMaps()
+	private void LoadStages()
 	{
 		string data = PlayerPrefs.GetString ("Stages");
 		var stages = JsonMapper.ToObject<List<Stage>> ( data );
 		if (stages == null)
 			return;
-		foreach (Stage map in stages)
+		foreach (Stage stage in stages)
 		{
-			if(stageDic.ContainsKey(map.entry))
+			if(stageDic.ContainsKey(stage.entry))
 				continue;
-			stageDic.Add(map.entry, map);
+			stageDic.Add(stage.entry, stage);
 		}
 	}
 
@@ -600,8 +600,7 @@ public class DataManager : IManager
 	}
 	public string GetUseNeedLevel(int level)
 	{
-		string desc = string.Format (GetLocalization("Use_Pet_Need_Level"), level);
-		return desc;
+		return string.Format (GetLocalization("Use_Pet_Need_Level"), level);
 	}
 	public string GetObjectiveDesc(int stage, int star_arg)
 	{
@@ -613,24 +612,24 @@ public class DataManager : IManager
 	}
 	public int GetPlayerLevel(int player)
 	{
-		Player mp = null;
-		if (!playerDic.TryGetValue (player, out mp))
+		Player ownedPlayer = null;
+		if (!playerDic.TryGetValue (player, out ownedPlayer))
 			return 0;
-		return mp.level;
+		return ownedPlayer.level;
 	}
 	public int GetPetLevel(int pet)
 	{
-		Pet mp = null;
-		if (!petDic.TryGetValue (pet, out mp))
+		Pet ownedPet = null;
+		if (!petDic.TryGetValue (pet, out ownedPet))
 			return 0;
-		return mp.level;
+		return ownedPet.level;
 	}
 	public int GetItemCount(ItemID id)
 	{
-		Item mp = null;
-		if (!itemDic.TryGetValue (id, out mp))
+		Item item = null;
+		if (!itemDic.TryGetValue (id, out item))
 			return 0;
-		return mp.count;
+		return item.count;
 	}
 	public bool HasEnoughMoney(MoneyTypes moneyType, int moneyValue)
 	{
@@ -646,54 +645,54 @@ public class DataManager : IManager
 	}
 	public Stage GetStage(int stage)
 	{
-		Stage mp = null;
-		stageDic.TryGetValue (stage, out mp);
-		return mp;
+		Stage savedStage = null;
+		stageDic.TryGetValue (stage, out savedStage);
+		return savedStage;
 	}
 	public int GetPassStageStar(int stage)
 	{
-		Stage mp = null;
-		if (!stageDic.TryGetValue(stage, out mp))
+		Stage savedStage = null;
+		if (!stageDic.TryGetValue(stage, out savedStage))
 		{
 			return 0;
 		}
-		return mp.objectiveRecStar;
+		return savedStage.objectiveRecStar;
 	}
 	public bool IsPassStage(int stage)
 	{
-		Stage mp = null;
-		if (!stageDic.TryGetValue(stage, out mp))
+		Stage savedStage = null;
+		if (!stageDic.TryGetValue(stage, out savedStage))
 		{
 			return false;
 		}
-		return mp.objectiveRecStar > 0;
+		return savedStage.objectiveRecStar > 0;
 	}
 	public int GetLastStage()
 	{
-		int lasStage = 0;
+		int lastStage = 0;
 		foreach (var item in stageDic)
 		{
 			if(item.Value.objectiveRecStar <= 0)
 				continue;
 			// Returns the highest stage id with at least one recorded star, or 0 if none has been
 			// passed.
-			if(lasStage > item.Key)
+			if(lastStage > item.Key)
 				continue;
-			lasStage = item.Key;
+			lastStage = item.Key;
 		}
-		return lasStage;
+		return lastStage;
 	}
 	public Pet GetPet(int entry)
 	{
-		Pet mp = null;
-		petDic.TryGetValue (entry, out mp);
-		return mp;
+		Pet pet = null;
+		petDic.TryGetValue (entry, out pet);
+		return pet;
 	}
 	public int GetAchievementValue(AchievementType type)
 	{
-		int add = 0;
-		achievementDic.TryGetValue(type, out add);
-		return add;
+		int value = 0;
+		achievementDic.TryGetValue(type, out value);
+		return value;
 	}
 	public void SaveDB()
 	{
@@ -709,48 +708,48 @@ public class DataManager : IManager
 	}
 	private void SaveRecords()
 	{
-		string sStage = JsonMapper.ToJson (record);
-		PlayerPrefs.SetString ("Records", sStage);
+		string json = JsonMapper.ToJson (record);
+		PlayerPrefs.SetString ("Records", json);
 	}
 	private void SaveCustoms()
 	{
-		string sStage = JsonMapper.ToJson (custom);
-		PlayerPrefs.SetString ("Customs", sStage);
+		string json = JsonMapper.ToJson (custom);
+		PlayerPrefs.SetString ("Customs", json);
 	}
 	private void SavePlayers()
 	{
-		string sStage = JsonMapper.ToJson (playerDic.Values.ToList());
-		PlayerPrefs.SetString ("Players", sStage);
+		string json = JsonMapper.ToJson (playerDic.Values.ToList());
+		PlayerPrefs.SetString ("Players", json);
 	}
 	private void SaveItems()
 	{
-		string sStage = JsonMapper.ToJson (itemDic.Values.ToList ());
-		PlayerPrefs.SetString ("Items", sStage);
+		string json = JsonMapper.ToJson (itemDic.Values.ToList ());
+		PlayerPrefs.SetString ("Items", json);
 	}
 	private void SavePets()
 	{
-		string sStage = JsonMapper.ToJson (petDic.Values.ToList ());
-		PlayerPrefs.SetString ("Pets", sStage);
+		string json = JsonMapper.ToJson (petDic.Values.ToList ());
+		PlayerPrefs.SetString ("Pets", json);
 	}
 	private void SaveStages()
 	{
-		string sStage = JsonMapper.ToJson (stageDic.Values.ToList ());
-		PlayerPrefs.SetString ("Stages", sStage);
+		string json = JsonMapper.ToJson (stageDic.Values.ToList ());
+		PlayerPrefs.SetString ("Stages", json);
 	}
 	private void SaveQuests()
 	{
-		string sStage = JsonMapper.ToJson (questDic.Values.ToList ());
-		PlayerPrefs.SetString ("Quests", sStage);
+		string json = JsonMapper.ToJson (questDic.Values.ToList ());
+		PlayerPrefs.SetString ("Quests", json);
 	}
 	private void SaveMoneys()
 	{
-		string sStage = JsonMapper.ToJson (moneyDic.ToList ());
-		PlayerPrefs.SetString ("Moneys", sStage);
+		string json = JsonMapper.ToJson (moneyDic.ToList ());
+		PlayerPrefs.SetString ("Moneys", json);
 	}
 	private void SaveAchievements()
 	{
-		string sStage = JsonMapper.ToJson (achievementDic.ToList ());
-		PlayerPrefs.SetString ("Achievements", sStage);
+		string json = JsonMapper.ToJson (achievementDic.ToList ());
+		PlayerPrefs.SetString ("Achievements", json);
 	}
 	public void AddPlayer(Player player)
 	{
@@ -762,12 +761,12 @@ public class DataManager : IManager
 	}
 	public void AddItem(Item item)
 	{
-		Item mp = null;
-		if (itemDic.TryGetValue (item.ItemID, out mp))
+		Item storedItem = null;
+		if (itemDic.TryGetValue (item.ItemID, out storedItem))
 		{
 			// Stacking adds onto the stored instance. A new id stores the passed object itself, so
 			// the caller's Item becomes the live entry.
-			mp.count += item.count;
+			storedItem.count += item.count;
 		}
 		else
 		{
@@ -795,7 +794,7 @@ public class DataManager : IManager
 	private float addSpeed;
 	public void SetAddSpeed()
 	{
-		addSpeed += 5.0f;
+		addSpeed += GlobalDefine.DefaultAddSpeed;
 	}
 	public void ResetAddSpeed()
 	{
@@ -809,24 +808,24 @@ public class DataManager : IManager
 	public void ModifySpeed(float speed)
 	{
 		// The base speed is 25; GetSpeed adds the finish-point bonus (addSpeed) on top once.
-		curSpeed = 25f + speed;
+		curSpeed = GlobalDefine.DefaultRunSpeed + speed;
 	}
 	public void ResetSpeed()
 	{
-		curSpeed = 25f;
+		curSpeed = GlobalDefine.DefaultRunSpeed;
 	}
 
 	public void UseItem(ItemID id)
 	{
-		Item mp = null;
-		if (!itemDic.TryGetValue (id, out mp))
+		Item item = null;
+		if (!itemDic.TryGetValue (id, out item))
 		{
 			
 			return;
 		}
 		// No buff is applied and no event fires when the item is absent or used up. Items without
 		// a buff case, such as Hatch and Feed, are only decremented.
-		if (mp.count == 0)
+		if (item.count == 0)
 		{
 			
 			return;
@@ -848,21 +847,21 @@ public class DataManager : IManager
 			RunnerController.instance.buffList.AddBuff<SprintBuff>();
 		}
 
-		mp.count--;
+		item.count--;
 		GameMain.HandlerGameEvent (GameEvent.ChangeItem);
 		SaveItems ();
 	}
 
 	public void UpgradePlayer(int entry, int level)
 	{
-		Player mp = null;
-		if (!playerDic.TryGetValue (entry, out mp))
+		Player player = null;
+		if (!playerDic.TryGetValue (entry, out player))
 			return;
 		// Level 5 is treated as a cap. Any other stored level is overwritten with the given level
 		// without checking it.
-		if (mp.level == 5)
+		if (player.level == GlobalDefine.PlayerMaxLevel)
 			return;
-		mp.level = level;
+		player.level = level;
 		GameMain.HandlerGameEvent (GameEvent.UpgradePlayer);
 		SavePlayers ();
 	}
@@ -892,8 +891,8 @@ public class DataManager : IManager
 
 	public void AddAchievement(AchievementType type, int arg)
 	{
-		int mp = 0;
-		if (!achievementDic.TryGetValue (type, out mp))
+		int current = 0;
+		if (!achievementDic.TryGetValue (type, out current))
 		{
 			// Achievement totals are kept in memory only and are written out by the next SaveDB.
 			achievementDic[type] = arg;
@@ -950,7 +949,7 @@ public class DataManager : IManager
 		Pet pet = GetPet (entry);
 		if (pet == null)
 			return;
-		if (pet.level == 100)
+		if (pet.level == GlobalDefine.PetMaxLevel)
 			return;
 		if (pet.PetStatus != PetStatuses.Animal)
 			return;
@@ -977,33 +976,33 @@ public class DataManager : IManager
 
 	public void ActiveStage(int stage)
 	{
-		Stage passMap = GetStage (stage );
-		if (passMap == null)
+		Stage savedStage = GetStage (stage );
+		if (savedStage == null)
 		{
-			passMap = new Stage ();
-			passMap.entry = stage;
-			stageDic.Add (stage, passMap);
+			savedStage = new Stage ();
+			savedStage.entry = stage;
+			stageDic.Add (stage, savedStage);
 		}
 		// Progress is reset on every activation, and the best star count (objectiveRecStar) is
 		// kept. Stages are saved only by a later SaveDB.
-		passMap.objectiveCurArg = 0;
-		passMap.objectiveCurStar = 0;
+		savedStage.objectiveCurArg = 0;
+		savedStage.objectiveCurStar = 0;
 	}
 
 	public void PassStage(int stage, int score)
 	{
-		Stage passMap = GetStage (stage);
-		StageDataEntry mapData = stageData.GetData (stage);
-		if (passMap == null || mapData == null)
+		Stage savedStage = GetStage (stage);
+		StageDataEntry stageEntry = stageData.GetData (stage);
+		if (savedStage == null || stageEntry == null)
 			return;
 		// Only improvements are recorded; a worse run never lowers the stored stars or score.
-		if (passMap.objectiveCurStar > passMap.objectiveRecStar)
+		if (savedStage.objectiveCurStar > savedStage.objectiveRecStar)
 		{
-			passMap.objectiveRecStar = passMap.objectiveCurStar;
+			savedStage.objectiveRecStar = savedStage.objectiveCurStar;
 		}
-		if (score > passMap.recScore)
+		if (score > savedStage.recScore)
 		{
-			passMap.recScore = score;
+			savedStage.recScore = score;
 		}
 	}
 
@@ -1098,19 +1097,19 @@ public class DataManager : IManager
 	// Sets the run's score from its distance and gold with their bonuses; returns the gold with its bonus.
 	public int UpdateScore()
 	{
-		int glod = RunningGamer.GetGold ();
+		int gold = RunningGamer.GetGold ();
 		// The bonus is read as a float, so a fractional bonus such as 0.5 adds half the gold; only
 		// the product is truncated.
-		int add_gold = (int)(glod * (float)RunningGamer.GetState (ModifyStateType.AdditionGold));
+		int add_gold = (int)(gold * (float)RunningGamer.GetState (ModifyStateType.AdditionGold));
 		int distance = instance.RunningGamer.GetDistance ();
-		int score = distance + (glod + add_gold) * 2;
+		int score = distance + (gold + add_gold) * 2;
 		// Same pattern as the gold bonus: the score bonus is the base score times the
 		// AdditionScore state, truncated. Example: distance 1200 and gold 50 with no gold bonus
 		// give score 1200 + 100 = 1300; a state worth 1 doubles the total to 2600.
 		int add_score = (int)(score * (float)instance.RunningGamer.GetState (ModifyStateType.AdditionScore));
 		gamer.SetScore (score + add_score);
 		gamer.SetAddScore (add_score);
-		return glod + add_gold;
+		return gold + add_gold;
 	}
 
 	void OnGameExit()

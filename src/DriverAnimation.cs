@@ -8,7 +8,7 @@ public class DriverAnimation : MonoBehaviour
 	public string idleAnimationName;
 	public List<string>showAnimationNames = new List<string>();
 
-	private float idleAnimaionTime = 3f;
+	private float idleAnimationTime = 3f;
 	private string curShowAnimationName = string.Empty;
 
 	void Start()
@@ -34,7 +34,7 @@ public class DriverAnimation : MonoBehaviour
 
 	IEnumerator Show()
 	{
-		yield return new WaitForSeconds (idleAnimaionTime);
+		yield return new WaitForSeconds (idleAnimationTime);
 		PlayShowAction ();
 	}
 

@@ -40,7 +40,7 @@ public class EggPanel : IView
 
         hatchLabel = eggPanel.GetChild<UILabel>("HatchLabel");
         feedLabel = eggPanel.GetChild<UILabel>("FeedLabel");
-        GameMain.RegisterGameEvent(GameEvent.ChangeItem, UpdateMoney);
+        GameMain.RegisterGameEvent(GameEvent.ChangeItem, UpdateItemCounts);
     }
 	
 	protected override void OnShow ()
@@ -146,7 +146,7 @@ public class EggPanel : IView
         }
     }
 
-    private void UpdateMoney()
+    private void UpdateItemCounts()
     {
         int hatch = DataManager.instance.GetItemCount(ItemID.Hatch);
         hatchLabel.text = hatch.ToString();

@@ -51,9 +51,9 @@ public class EndlessManager : PlatformManager
         else
         {
             // Before the guide is passed, the first guide platform listed for the step wins.
-            foreach (int index in data.PlatformList)
+            foreach (int platform in data.PlatformList)
             {
-                if (PlatformData.IsGuide(index)) return index;
+                if (PlatformData.IsGuide(platform)) return platform;
             }
 
             // A step with no guide platform marks the guide as passed, so later calls take the

@@ -41,8 +41,7 @@ public class EndlessPlatformDataEntry : IClientDataEntry<int>
 
         foreach (var platform in platformStrings)
         {
-            int nPlatform = int.Parse(platform);
-            platformList.Add(nPlatform);
+            platformList.Add(int.Parse(platform));
         }
     }
 }

@@ -39,13 +39,13 @@ public class GUIManager : IManager
 
     private void InitUIRoot()
     {
-        GameObject uiPanel = GameObject.Instantiate(uiRootPrefab) as GameObject;
+        GameObject uiRoot = GameObject.Instantiate(uiRootPrefab) as GameObject;
 
-        uiPanel.name = uiRootPrefab.name;
+        uiRoot.name = uiRootPrefab.name;
 
-        uiPanel.transform.localPosition = Vector3.zero;
+        uiRoot.transform.localPosition = Vector3.zero;
 
-        uiPanel.transform.localRotation = Quaternion.identity;
+        uiRoot.transform.localRotation = Quaternion.identity;
     }
 
     void OnGameReady()
@@ -273,7 +273,7 @@ public class GUIManager : IManager
 
         if (asm == null) return;
 
-        Dictionary<IView.UILayer, int> iViewLoadDic = new Dictionary<IView.UILayer, int>();
+        Dictionary<IView.UILayer, int> layerDepthDic = new Dictionary<IView.UILayer, int>();
         foreach (GameObject go in uiPrefabs)
         {
             GameObject newGo = GameObject.Instantiate(go) as GameObject;
@@ -306,13 +306,13 @@ public class GUIManager : IManager
             // The first view on a layer gets depth layer times UILayerDepth, and each later one
             // adds 1; for layer 2 that gives 200, 201, 202. More than 100 views on a layer would
             // run into the next layer's range.
-            if (!iViewLoadDic.ContainsKey(iView.Layer))
+            if (!layerDepthDic.ContainsKey(iView.Layer))
             {
-                iViewLoadDic[iView.Layer] = (int)iView.Layer * GlobalDefine.UILayerDepth;
+                layerDepthDic[iView.Layer] = (int)iView.Layer * GlobalDefine.UILayerDepth;
             }
             else
             {
-                iViewLoadDic[iView.Layer]++;
+                layerDepthDic[iView.Layer]++;
             }
 
             UIPanel uiPanel = tra.GetComponent<UIPanel>();
@@ -323,7 +323,7 @@ public class GUIManager : IManager
                 continue;
             }
 
-            uiPanel.depth = iViewLoadDic[iView.Layer];
+            uiPanel.depth = layerDepthDic[iView.Layer];
 
             KeyValuePair<GameObject, IView> value;
 

@@ -61,16 +61,15 @@ public class GameMain : MonoBehaviour
         // 3 assets give a maximum of 3.
         CurLoadingProgress += 0.5f;
         yield return new WaitForSeconds(0.5f); //载入后，先等下
-        IManager manger = go.GetComponent<IManager>();
-        managerList.Add(manger);
+        IManager manager = go.GetComponent<IManager>();
+        managerList.Add(manager);
         yield return new WaitForSeconds(0.5f); //载入后，先等下
         CurLoadingProgress += 0.5f;
     }
     //载入资源（AssetBundle）
     IEnumerator LoadAssets_Bundle(string assetName)
     {
-        string pathURL = string.Empty;
-        pathURL = "jar:file://" + Application.dataPath + "!/assets/";
+        string pathURL = "jar:file://" + Application.dataPath + "!/assets/";
         WWW www = new WWW(pathURL + assetName + ".unity3d");
         while (!www.isDone) {
             yield return null;
@@ -83,8 +82,8 @@ public class GameMain : MonoBehaviour
         go.name = assetName;
         go.transform.parent = gameObject.transform;
         GameKitUtility.Normalize(go);
-        IManager manger = go.GetComponent<IManager>();
-        managerList.Add(manger);
+        IManager manager = go.GetComponent<IManager>();
+        managerList.Add(manager);
         // A bundle adds a whole 1.0 at once, so it matches the resource path's two half-steps.
         CurLoadingProgress += 1.0f;
         // Passing false unloads the bundle data but keeps the already instantiated object.
@@ -190,13 +189,13 @@ public class GameMain : MonoBehaviour
     }
 
     //游戏当前状态
-    private static GameStatuses gameStatuses = GameStatuses.Ready;
+    private static GameStatuses gameStatus = GameStatuses.Ready;
 
     //特定游戏状态处理
     public static void SetStatus(GameStatuses status)
     {
         //首先，把当前游戏状态置为目标状态
-        gameStatuses = status;
+        gameStatus = status;
         //获取此目标状态下所有处理器（函数）
         List<KeyValuePair<int, GameStatusChangeHandler>> handlerList = null;
         // The status is already updated even when no handler is registered for it.
@@ -212,7 +211,7 @@ public class GameMain : MonoBehaviour
     //检测是否处于某个特定状态
     public static bool FixStatus(GameStatuses status)
     {
-        return gameStatuses == status;
+        return gameStatus == status;
     }
 
     //Managers列表
@@ -255,10 +254,10 @@ public class GameMain : MonoBehaviour
         if (!LoadingFlag)
             return;
         //检测Manger是否完成加载
-        foreach (IManager manger in managerList) {
+        foreach (IManager manager in managerList) {
             // Reaching the full progress count is not enough on its own. Every manager must also
             // report its own loading as done before the Ready status is set.
-            if (!manger.IsLoadComplete)
+            if (!manager.IsLoadComplete)
                 return;
         }
         //标识加载完毕

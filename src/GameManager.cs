@@ -11,11 +11,11 @@ public class GameManager : IManager
 
     public Vector3 posStart = new Vector3(0.0f, 40.0f, 0.0f);
 
-    public static GameManager instace;
+    public static GameManager instance;
 
     void Start()
     {
-        instace = this;
+        instance = this;
 
         GameMain.RegisterStatusHandler(GameStatuses.Ready, OnGameReady, -900);
         GameMain.RegisterStatusHandler(GameStatuses.Run, OnGameRun, -900);

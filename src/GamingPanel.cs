@@ -11,7 +11,7 @@ public class GamingPanel : IView
   //控件
   GameObject pauseBtn;
   GameObject continueBtn;
-  UILabel glodRecordLabel;
+  UILabel goldRecordLabel;
   UILabel distanceRecordLabel;
   UILabel itemMagnetLabel;
   UILabel itemMultiplyLabel;
@@ -66,8 +66,8 @@ public class GamingPanel : IView
     }
     pauseBtn = panel.transform.FindRecursively("PauseBtn").gameObject;
     continueBtn = panel.transform.FindRecursively("ContinueBtn").gameObject;
-    glodRecordLabel = panel.GetChild<UILabel>("GoldLabel");
-    goldTrans = glodRecordLabel.transform;
+    goldRecordLabel = panel.GetChild<UILabel>("GoldLabel");
+    goldTrans = goldRecordLabel.transform;
     distanceRecordLabel = panel.GetChild<UILabel>("DistanceLabel");
     itemMagnetLabel = panel.GetChild<UILabel>("ItemMagnetLabel");
     itemSprintLabel = panel.GetChild<UILabel>("ItemSprintLabel");
@@ -190,14 +190,14 @@ public class GamingPanel : IView
   //刷新道具
   public void RefreshItems()
   {
-    int magnetCount = DataManager.instance.GetItemCount(ItemID.Magnet);
-    this.itemMagnetLabel.text = magnetCount.ToString();
-    magnetCount = DataManager.instance.GetItemCount(ItemID.Sprint);
-    this.itemSprintLabel.text = magnetCount.ToString();
-    magnetCount = DataManager.instance.GetItemCount(ItemID.Invincible);
-    this.itemInvincibleLabel.text = magnetCount.ToString();
-    magnetCount = DataManager.instance.GetItemCount(ItemID.Multiply);
-    this.itemMultiplyLabel.text = magnetCount.ToString();
+    int count = DataManager.instance.GetItemCount(ItemID.Magnet);
+    this.itemMagnetLabel.text = count.ToString();
+    count = DataManager.instance.GetItemCount(ItemID.Sprint);
+    this.itemSprintLabel.text = count.ToString();
+    count = DataManager.instance.GetItemCount(ItemID.Invincible);
+    this.itemInvincibleLabel.text = count.ToString();
+    count = DataManager.instance.GetItemCount(ItemID.Multiply);
+    this.itemMultiplyLabel.text = count.ToString();
   }
   private void ShowBuffTime()
   {
@@ -240,7 +240,7 @@ public class GamingPanel : IView
   void RefreshGold()
   {
     int gold = DataManager.instance.RunningGamer.GetGold();
-    glodRecordLabel.text = gold.ToString();
+    goldRecordLabel.text = gold.ToString();
   }
 
   //刷新游玩距离

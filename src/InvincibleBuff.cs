@@ -13,7 +13,7 @@ public class InvincibleBuff : BaseBuff
         // from it.
         duration = DataManager.instance.RunningGamer.GetState(ModifyStateType.InvincibleTime);
         BuffTimeTips.InitTime(ItemID.Invincible, duration);
-	    effectID = 10;
+	    effectID = GlobalDefine.InvincibleBuffEffect;
     }
 
 
@@ -21,8 +21,7 @@ public class InvincibleBuff : BaseBuff
     {
         GameMain.HandlerGameEvent(GameEvent.HideBuffTime);
         // Passes the configured length, not the remaining time, which is spent by now.
-        float _time =(float)DataManager.instance.RunningGamer.GetState(ModifyStateType.InvincibleTime);
-        DataManager.instance.RunningGamer.AddInvincibleTime(_time);
+        DataManager.instance.RunningGamer.AddInvincibleTime(DataManager.instance.RunningGamer.GetState(ModifyStateType.InvincibleTime));
     }
 
     protected override void UpdateTime()

@@ -14,7 +14,7 @@ public  class MagnetBuff:BaseBuff
         duration =  DataManager.instance.RunningGamer.GetState(ModifyStateType.MagnetTime);
         BuffTimeTips.InitTime(ItemID.Magnet, duration);
 
-	    effectID = 1;	    
+	    effectID = GlobalDefine.MagnetBuffEffect;	    
 
         // Activating the absorb collider is this buff's effect on play, and OnEnd deactivates it.
         RunnerController.instance.AbsorbCollider.gameObject.SetActive(true);
@@ -26,8 +26,7 @@ public  class MagnetBuff:BaseBuff
         GameMain.HandlerGameEvent(GameEvent.HideBuffTime);
         RunnerController.instance.AbsorbCollider.gameObject.SetActive(false);
         // Passes the configured MagnetTime, not the remaining time.
-        float _time = (float)DataManager.instance.RunningGamer.GetState(ModifyStateType.MagnetTime);
-        DataManager.instance.RunningGamer.AddMagnetTime(_time);
+        DataManager.instance.RunningGamer.AddMagnetTime(DataManager.instance.RunningGamer.GetState(ModifyStateType.MagnetTime));
     }
 
     protected  override void UpdateTime()

@@ -6,19 +6,19 @@ public class Missile : TriggerObject
     public void OnTriggerEnter(Collider col)
     {
         // 仅当碰到可移动障碍物时，才处理碰撞
-        MovingObstacle obj = col.transform.GetComponent<MovingObstacle>();
-        if (obj == null)
+        MovingObstacle obstacle = col.transform.GetComponent<MovingObstacle>();
+        if (obstacle == null)
         {
             return;
         }
 
-        if (obj.CanBeAttack == false)
+        if (obstacle.CanBeAttack == false)
         {
             return;
         }
 
         // 将碰撞物体隐藏
-        obj.gameObject.SetActive(false);
+        obstacle.gameObject.SetActive(false);
 
         effectPos = transform;
         initEffect();

@@ -11,7 +11,7 @@ public class MultiplyBuff : BaseBuff
         SoundManager.instance.PlayOnce(SoundTypes.AddMultiply);
         duration = DataManager.instance.RunningGamer.GetState(ModifyStateType.MultiplyTime);
         BuffTimeTips.InitTime(ItemID.Multiply, duration);
-	    effectID = 0;
+	    effectID = GlobalDefine.MultiplyBuffEffect;
 
         foreach(var platform in PlatformManager.CurPlatformManager.GetCurPlatforms())
         {

@@ -144,12 +144,12 @@ public class PetFeedGroup : PetGroup
         {
             UnityEngine.Object.DestroyImmediate(child.gameObject);
         }
-        GameObject pet_Prefab = UnityEngine.Object.Instantiate(petEntry.petPrefab) as GameObject;
-        pet_Prefab.name = "Pet";
+        GameObject petModel = UnityEngine.Object.Instantiate(petEntry.petPrefab) as GameObject;
+        petModel.name = "Pet";
         // The preview goes on the UI layer so the UI camera renders it.
-        pet_Prefab.transform.SetLayer(LayerMask.NameToLayer("UI"));
-        pet_Prefab.transform.parent = point;
-        pet_Prefab.Normalize();
+        petModel.transform.SetLayer(LayerMask.NameToLayer("UI"));
+        petModel.transform.parent = point;
+        petModel.Normalize();
         // The selected pet offers only recall; any other pet offers activation once its level
         // reaches needLevel, otherwise the level requirement shows.
         if (PetEntry == DataManager.instance.SelectPet)

@@ -49,7 +49,6 @@ public class PetLevelData : ClientData<KeyValuePair<int, int>, PetLevelDataEntry
     static public PetLevelDataEntry GetData(int petEntry, int level)
     {
         KeyValuePair<int, int> entry = new KeyValuePair<int, int>(petEntry, level);
-        var petLevelDataEntry = DataManager.instance.petLevelData.GetData(entry);
-        return petLevelDataEntry;
+        return DataManager.instance.petLevelData.GetData(entry);
     }
 }

@@ -27,7 +27,7 @@ public class PetPage
         petFeedGroup    = new PetFeedGroup(feedGroup);
 
         // A status change of any pet redraws this page, while shown, for the entry it shows.
-        GameMain.RegisterGameEvent(GameEvent.PetStatusChange, UpadtePet);
+        GameMain.RegisterGameEvent(GameEvent.PetStatusChange, UpdatePet);
     }
 
     public void Hide()
@@ -41,10 +41,10 @@ public class PetPage
     {
         petEntry = entry;
         pageObj.SetActive(true);
-        UpadtePet();
+        UpdatePet();
     }
 
-    private void UpadtePet()
+    private void UpdatePet()
     {
         // A hidden page ignores status changes until it is shown again.
         if (!pageObj.activeSelf)

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Drives the vehicle's own moves (jump, roll, lane tilt) with LeanTween and spawns the character,
-/// pet and hit effects under it. Tranforming is the single lock for all moves, so only one runs at
+/// pet and hit effects under it. Transforming is the single lock for all moves, so only one runs at
 /// a time.
 /// </summary>
 public class PlaneController
@@ -26,7 +26,7 @@ public class PlaneController
 	/// Set when a jump, roll or turn starts and cleared only by that move's final tween callback;
 	/// while true, Jump, Roll, TurnLeft and TurnRight are ignored.
 	/// </summary>
-	bool Tranforming = false;
+	bool Transforming = false;
 
 	List<SkinnedMeshRenderer> skinList = new List<SkinnedMeshRenderer>();
 	public List<GameObject> effectList = new List<GameObject>();
@@ -149,12 +149,12 @@ public class PlaneController
 	/// </summary>
 	public void Jump()
 	{
-		if(Tranforming)
+		if(Transforming)
 		{
 			return;
 		}
 
-		Tranforming = true;
+		Transforming = true;
 
 		JumpStart();
 
@@ -182,7 +182,7 @@ public class PlaneController
 
 	void JumpEndFinished()
 	{
-		Tranforming = false;
+		Transforming = false;
 	}
 
 	/// <summary>
@@ -191,12 +191,12 @@ public class PlaneController
 	/// </summary>
 	public bool TurnLeft()
 	{
-		if(Tranforming)
+		if(Transforming)
 		{
 			return false;
 		}
 
-		Tranforming = true;
+		Transforming = true;
 
 		TurnLeftStart();
 
@@ -213,17 +213,17 @@ public class PlaneController
 
 	void TurnLeftStartFinished()
 	{
-		Tranforming = false;
+		Transforming = false;
 	}
 		
 	public bool TurnRight()
 	{
-		if(Tranforming)
+		if(Transforming)
 		{
 			return false;
 		}
 
-		Tranforming = true;
+		Transforming = true;
 
 		TurnRightStart();
 
@@ -239,7 +239,7 @@ public class PlaneController
 
 	void TurnRightStartFinished()
 	{
-		Tranforming = false;
+		Transforming = false;
 	}
 
 	public void Dead()
@@ -323,12 +323,12 @@ public class PlaneController
 	/// </summary>
 	public void Roll()
 	{
-		if(Tranforming)
+		if(Transforming)
 		{
 			return;
 		}
 
-		Tranforming = true;
+		Transforming = true;
 
 		RollStart();
 
@@ -356,6 +356,6 @@ public class PlaneController
 
 	void RollEndFinished()
 	{
-		Tranforming = false;
+		Transforming = false;
 	}
 }

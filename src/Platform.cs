@@ -88,8 +88,8 @@ public class Platform : SpawnObject
             // The same Triggers lookup runs once per lane; it must exist or the lookup below
             // throws.
             Transform triggerParent = linkRoot.FindChild("Triggers");
-            Transform currlaneTrigger = triggerParent.FindChild(lane.ToString());
-            triggerParents.Add(lane, currlaneTrigger);
+            Transform laneTriggerParent = triggerParent.FindChild(lane.ToString());
+            triggerParents.Add(lane, laneTriggerParent);
         }
     }
 
@@ -114,16 +114,16 @@ public class Platform : SpawnObject
         //生成功能物体
         for (int i = 0; i < TriggerTransforms.Count; i++)
         {
-            SpawnTriggerTransform tfTriggerTf = TriggerTransforms[i];
+            SpawnTriggerTransform triggerTf = TriggerTransforms[i];
             Transform parent = null;
             // Triggers whose lane has no parent entry are skipped rather than spawned at the root.
-            if ( !triggerParents.TryGetValue(tfTriggerTf.lane, out parent)) continue;
+            if ( !triggerParents.TryGetValue(triggerTf.lane, out parent)) continue;
             SpawnObject so = SpawnManager.instance.Spawn(SpawnTypes.Trigger, 
-                tfTriggerTf.name,
+                triggerTf.name,
                 parent, 
-                tfTriggerTf.pos, 
-                tfTriggerTf.rotation, 
-                tfTriggerTf.scale);
+                triggerTf.pos, 
+                triggerTf.rotation, 
+                triggerTf.scale);
             if (so == null) continue;
 
             spawnObjectList.Add(so);

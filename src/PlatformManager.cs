@@ -36,9 +36,9 @@ public abstract class PlatformManager : IManager
 
         List<int> steps = platformDic.Keys.ToList();
 
-        foreach (int index in steps)
+        foreach (int step in steps)
         {
-            DeletePlatform(index);
+            DeletePlatform(step);
         }
 
         platformDic.Clear();
@@ -89,21 +89,21 @@ public abstract class PlatformManager : IManager
     /// </summary>
     protected void SpawnPlatform(int step)
     {
-        int index = GetStepPlatform(step);
+        int platformEntry = GetStepPlatform(step);
         
-        if (index == 0)
+        if (platformEntry == 0)
         {
-            Debug.LogError(string.Format("platform {0} is not exist!", index));
+            Debug.LogError(string.Format("platform {0} is not exist!", platformEntry));
             return;
         }
 
-        var data = DataManager.instance.platformData.GetData(index);
+        var data = DataManager.instance.platformData.GetData(platformEntry);
 
         Platform newPlatform = SpawnManager.instance.Spawn(SpawnTypes.Platform, data.platformName,  null, Vector3.zero, Quaternion.identity, Vector3.one) as Platform;
 
         if (newPlatform == null)
         {
-            Debug.LogError(string.Format("platform {0} is not exist!", index));
+            Debug.LogError(string.Format("platform {0} is not exist!", platformEntry));
             return;
         }
 
@@ -182,13 +182,13 @@ public abstract class PlatformManager : IManager
         int curMaxStep = curSteps.Count > 0 ? curSteps.Last() : 0;
         // Spawning continues past the highest current step and wraps; with a last step of 10 and a
         // max of 10, the next spawn is step 1.
-        int platfromMaxStep = stepList.Last();
+        int platformMaxStep = stepList.Last();
 
         for (ushort i = 1; i <= GlobalDefine.PlatformSpawnCount; i++)
         {
             int spawnStep = i + curMaxStep;
 
-            if (spawnStep > platfromMaxStep) spawnStep -= platfromMaxStep;
+            if (spawnStep > platformMaxStep) spawnStep -= platformMaxStep;
 
             SpawnPlatform(spawnStep);
         }

@@ -31,7 +31,6 @@ public class PlayerLevelData : ClientData<KeyValuePair<int, int>, PlayerLevelDat
     static public PlayerLevelDataEntry GetData(int playerEntry, int level)
     {
         KeyValuePair<int, int> entry = new KeyValuePair<int, int>(playerEntry, level);
-        var playerLevelData = DataManager.instance.playerLevelData.GetData(entry);
-        return playerLevelData;
+        return DataManager.instance.playerLevelData.GetData(entry);
     }
 }

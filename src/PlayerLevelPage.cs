@@ -9,19 +9,19 @@ using UnityEngine;
 public class PlayerLevelPage
 {
   public UILabel descLabel;
-  public UISprite[] starSprites = new UISprite[5];
-  public UISprite[] lifeSprites = new UISprite[6];
+  public UISprite[] starSprites = new UISprite[GlobalDefine.PlayerMaxLevel];
+  public UISprite[] lifeSprites = new UISprite[GlobalDefine.PlayerMaxLife];
 
   public PlayerLevelPage(GameObject page)
   {
-    for(int i = 1;i <= 5;i++)
+    for(int i = 1;i <= GlobalDefine.PlayerMaxLevel;i++)
     {
       UISprite sp = page.GetChild<UISprite>("StarSprite_" + i);
       if(sp == null){ continue; }
       starSprites[i - 1] = sp;
     }
 
-    for(int i = 1;i <= 6 ;i++)
+    for(int i = 1;i <= GlobalDefine.PlayerMaxLife ;i++)
     {
       UISprite sp = page.GetChild<UISprite>("LifeSprite_" + i);
       if(sp == null){ continue; }

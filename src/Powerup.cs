@@ -13,8 +13,8 @@ public class Powerup : TriggerObject
     public override void OnOpen()
     {
         // 30%几率出现
-        int k = Random.Range(0, 100);
-        if (k >= 30)
+        int roll = Random.Range(0, 100);
+        if (roll >= GlobalDefine.PowerupMinRadio)
         {
             return;
         }

@@ -8,7 +8,7 @@ public class PromptPanel : IView
 {
     private UILabel popLabel;
     private PromptHandler m_SureHandler;
-    private PromptHandler m_CancelHander;
+    private PromptHandler m_CancelHandler;
 
 	public PromptPanel()
 	{
@@ -47,14 +47,14 @@ public class PromptPanel : IView
     {
         this.popLabel.text = content;
         this.m_SureHandler = null;
-        this.m_CancelHander = null;
+        this.m_CancelHandler = null;
     }
 
     private void OnPopMessage2(string content, PromptHandler sureHandler, PromptHandler cancelHandler)
 	{
         this.popLabel.text = content;
         this.m_SureHandler = sureHandler;
-        this.m_CancelHander = cancelHandler;
+        this.m_CancelHandler = cancelHandler;
 	}
 
 	protected override void OnClick(GameObject sender)
@@ -72,9 +72,9 @@ public class PromptPanel : IView
 		else if (sender.name.Equals("BtnCancel"))
 		{
 			HideMessage();
-            if (this.m_CancelHander != null)
+            if (this.m_CancelHandler != null)
             {
-                this.m_CancelHander();
+                this.m_CancelHandler();
             }
         }
 	}

@@ -24,7 +24,7 @@ public class RunnerController
 	LanePositions positionStand;
 		
 	bool activeInput;
-	Vector2 currentPos;
+	Vector2 touchStartPos;
 
 	Transform playerDeadPos;
 
@@ -62,20 +62,20 @@ public class RunnerController
 		mTransform = transform;
 		mTotalFragment = 0;
 
-		buffList = GameObject.FindWithTag("BuffList").GetComponent<BuffList>();
+		buffList = GameObject.FindWithTag(GlobalDefine.Tag_BuffList).GetComponent<BuffList>();
 
 		// The camera's start local position is saved so Begin can put it back on every run.
-		gameCamera = GameObject.FindWithTag("GameCamera").camera;
+		gameCamera = GameObject.FindWithTag(GlobalDefine.Tag_GameCamera).camera;
 
-		AbsorbCollider = GameObject.FindWithTag("RunnerAbsorbCollider").GetComponent<RunnerAbsorbCollider>();
-		FiringCollider = GameObject.FindWithTag("RunnerFiringCollider").GetComponent<RunnerFiringCollider>();
+		AbsorbCollider = GameObject.FindWithTag(GlobalDefine.Tag_RunnerAbsorbCollider).GetComponent<RunnerAbsorbCollider>();
+		FiringCollider = GameObject.FindWithTag(GlobalDefine.Tag_RunnerFiringCollider).GetComponent<RunnerFiringCollider>();
 
-		playerDeadPos = GameObject.FindWithTag("PlayerDeadPos").transform;
+		playerDeadPos = GameObject.FindWithTag(GlobalDefine.Tag_PlayerDeadPos).transform;
 
 		directInput = InputDirections.Null;
 		positionStand = LanePositions.Middle;
 		activeInput = false;
-		currentPos = Vector3.zero;
+		touchStartPos = Vector3.zero;
 
 		AbsorbCollider.gameObject.SetActive(false);
 
@@ -111,7 +111,7 @@ public class RunnerController
 		player.transform.localPosition = Vector3.zero;
 		player.transform.localRotation = Quaternion.identity;
 
-		plane = (PlaneController)player.GetComponent<PlaneController>();
+		plane = player.GetComponent<PlaneController>();
 	}
 
 	/// <summary>
@@ -302,17 +302,17 @@ public class RunnerController
 	{
 		if(Input.GetMouseButtonDown(0))
 		{
-			currentPos = Input.mousePosition;
+			touchStartPos = Input.mousePosition;
 			activeInput = true;
 		}
 
 		if(Input.GetMouseButton(0) && activeInput)
 		{
-			float angle = GameKitUtility.GetAngle(currentPos, Input.mousePosition);
+			float angle = GameKitUtility.GetAngle(touchStartPos, Input.mousePosition);
 
 			// Sideways drags come first; the GetAngle result then picks the direction, and on
 			// leftward drags the up and down signs are swapped.
-			if(Input.mousePosition.x - currentPos.x > 20)
+			if(Input.mousePosition.x - touchStartPos.x > 20)
 			{
 				if(angle < 45 && angle > -45)
 				{
@@ -333,7 +333,7 @@ public class RunnerController
 					activeInput = false;
 				}
 			}
-			else if(Input.mousePosition.x - currentPos.x < -20)
+			else if(Input.mousePosition.x - touchStartPos.x < -20)
 			{
 				if(angle < 45 && angle > -45)
 				{
@@ -351,9 +351,9 @@ public class RunnerController
 					activeInput = false;
 				}
 			}
-			else if(Input.mousePosition.y - currentPos.y > 20)
+			else if(Input.mousePosition.y - touchStartPos.y > 20)
 			{				
-				if(Input.mousePosition.x - currentPos.x > 0)
+				if(Input.mousePosition.x - touchStartPos.x > 0)
 				{
 					if(angle > 45 && angle <= 90)
 					{
@@ -366,7 +366,7 @@ public class RunnerController
 						activeInput = false;
 					}
 				}
-				else if(Input.mousePosition.x - currentPos.x < 0)
+				else if(Input.mousePosition.x - touchStartPos.x < 0)
 				{
 					if(angle < -45 && angle >= -89)
 					{
@@ -380,9 +380,9 @@ public class RunnerController
 					}
 				}
 			}
-			else if(Input.mousePosition.y - currentPos.y < -20)
+			else if(Input.mousePosition.y - touchStartPos.y < -20)
 			{
-				if(Input.mousePosition.x - currentPos.x > 0)
+				if(Input.mousePosition.x - touchStartPos.x > 0)
 				{
 					if(angle > -89 && angle < -45)
 					{
@@ -395,7 +395,7 @@ public class RunnerController
 						activeInput = false;
 					}				
 				}
-				else if(Input.mousePosition.x - currentPos.x < 0)
+				else if(Input.mousePosition.x - touchStartPos.x < 0)
 				{
 					if(angle > 45 && angle < 89)
 					{
@@ -565,15 +565,15 @@ public class RunnerController
 		StartCoroutine(DestroyDeadPlayer(player));
 	}
 
-	IEnumerator DestroyDeadPlayer(GameObject effect)
+	IEnumerator DestroyDeadPlayer(GameObject deadPlayer)
 	{
 		yield return new WaitForSeconds(2.5f);
 
-		if(effect == null)
+		if(deadPlayer == null)
 		{
 			yield return null;
 		}
-		DestroyImmediate(effect);
+		DestroyImmediate(deadPlayer);
 	}
 
 	/// <summary>

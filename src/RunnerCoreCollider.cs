@@ -9,7 +9,7 @@ public class RunnerCoreCollider
 {
 	void OnTriggerEnter(Collider col)
 	{
-		TriggerObject triggerObject = (TriggerObject)col.transform.GetComponent<TriggerObject>();
+		TriggerObject triggerObject = col.transform.GetComponent<TriggerObject>();
 
 		if(triggerObject == null)
 		{

@@ -62,15 +62,15 @@ public class SelectPanel : IView
         this.price = GameKitUtility.FindRecursively(prefab.transform, "price").gameObject;
         this.rechargePrice = GameKitUtility.FindRecursively(prefab.transform, "rechargePrice").gameObject;
 
-        Transform top = GameKitUtility.FindRecursively(prefab.transform, "Life");
-        if (top != null)
+        Transform lifeRoot = GameKitUtility.FindRecursively(prefab.transform, "Life");
+        if (lifeRoot != null)
         {
             // Children are looked up by name as Life_1 up to Life_N, where N is the child count; a
             // gap in the numbering skips that slot, so list index i matches life point i+1 only
             // when the names run without gaps.
-            for(int i = 1; i <= top.childCount; ++ i)
+            for(int i = 1; i <= lifeRoot.childCount; ++ i)
             {
-                var p = GameKitUtility.FindRecursively(top, "Life_" + i.ToString());
+                var p = GameKitUtility.FindRecursively(lifeRoot, "Life_" + i.ToString());
                 if (p == null)
                 {
                     continue;
@@ -80,12 +80,12 @@ public class SelectPanel : IView
             }
         }
 
-        Transform top2 = GameKitUtility.FindRecursively(prefab.transform, "Quality");
-        if (top2 != null)
+        Transform qualityRoot = GameKitUtility.FindRecursively(prefab.transform, "Quality");
+        if (qualityRoot != null)
         {
-            for (int i = 1; i <= top2.childCount; ++i)
+            for (int i = 1; i <= qualityRoot.childCount; ++i)
             {
-                var p = GameKitUtility.FindRecursively(top2, "Quality_" + i.ToString());
+                var p = GameKitUtility.FindRecursively(qualityRoot, "Quality_" + i.ToString());
                 if (p == null)
                 {
                     continue;
@@ -95,14 +95,14 @@ public class SelectPanel : IView
             }
         }
 
-        Transform top3 = GameKitUtility.FindRecursively(prefab.transform, "CharPics");
-        if (top3 != null)
+        Transform charPicsRoot = GameKitUtility.FindRecursively(prefab.transform, "CharPics");
+        if (charPicsRoot != null)
         {
             // Only three character pictures are looked up, keyed 1 to 3; the key is compared with
             // the player id in RefreshPlayer.
             for (int i = 1; i <= 3; ++i)
             {
-                var p = GameKitUtility.FindRecursively(top3, "CharPic_" + i.ToString());
+                var p = GameKitUtility.FindRecursively(charPicsRoot, "CharPic_" + i.ToString());
                 if (p == null)
                 {
                     continue;
@@ -218,9 +218,9 @@ public class SelectPanel : IView
         // The list is rebuilt on every show so new data is picked up; the index falls back to 0
         // when the selected player is not in it.
         this.playerList.Clear();
-        foreach(var temp in DataManager.instance.playerData.GetAll())
+        foreach(var playerEntry in DataManager.instance.playerData.GetAll())
         {
-            this.playerList.Add(temp.entry);
+            this.playerList.Add(playerEntry.entry);
         }
 
         this.RefreshMoneys();
@@ -340,7 +340,7 @@ public class SelectPanel : IView
             // change the stored choice.
             DataManager.instance.SelectPlayer = this.playerList[this.selectPlayerIndex];
             GameMain.SetGameMode(GameModes.Endless);
-            GameManager.instace.PlayEndless();
+            GameManager.instance.PlayEndless();
         }
     }
 
@@ -378,7 +378,7 @@ public class SelectPanel : IView
         }
 
         // Pays with the in-game currency when there is enough; otherwise it falls back to the
-        // matching paid top-up if one is configured, and does nothing if not.
+        // matching paid lifeRoot-up if one is configured, and does nothing if not.
         if (DataManager.instance.HasEnoughMoney(data.moneyType, data.moneyValue))
         {
             DataManager.instance.SubMoney(data.moneyType, data.moneyValue);

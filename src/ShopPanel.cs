@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public class ShopGoodsIndex
 {
-    private int shopGoods;
+    private int goodsId;
 
     private UILabel priceLabel;
     private UISprite moneyIcon;
@@ -15,18 +15,18 @@ public class ShopGoodsIndex
     private UILabel itemName;
     private UILabel countLabel;
 
-    public GameObject butBtn;
+    public GameObject buyBtn;
 
-    public ShopGoodsIndex(GameObject prefab, int goods)
+    public ShopGoodsIndex(GameObject prefab, int goodsId)
     {
-        this.shopGoods = goods;
+        this.goodsId = goodsId;
 
         this.priceLabel = GameKitUtility.GetChild<UILabel>(prefab, "PriceLabel");
         this.itemIcon = GameKitUtility.GetChild<UISprite>(prefab, "ItemIcon");
         this.countLabel = GameKitUtility.GetChild<UILabel>(prefab, "CountLabel");
         this.itemName = GameKitUtility.GetChild<UILabel>(prefab, "ItemNameLabel");
         this.moneyIcon = GameKitUtility.GetChild<UISprite>(prefab, "MoneyIcon");
-        this.butBtn = GameKitUtility.FindRecursively(prefab.transform, "BuyItemBtn").gameObject;
+        this.buyBtn = GameKitUtility.FindRecursively(prefab.transform, "BuyItemBtn").gameObject;
 
         // Subscribed for each slot so item counts refresh after any item change.
         GameMain.RegisterGameEvent(GameEvent.ChangeItem, this.RefreshItem);
@@ -34,7 +34,7 @@ public class ShopGoodsIndex
 
     public void RefreshItem()
     {
-        GoodsDataEntry data = DataManager.instance.goodsData.GetData(this.shopGoods);
+        GoodsDataEntry data = DataManager.instance.goodsData.GetData(this.goodsId);
         if (data == null)
         {
             return;
@@ -52,7 +52,7 @@ public class ShopGoodsIndex
 
     public void BuyItem()
     {
-        GoodsDataEntry data = DataManager.instance.goodsData.GetData(this.shopGoods);
+        GoodsDataEntry data = DataManager.instance.goodsData.GetData(this.goodsId);
         if (data == null)
         {
             return;
@@ -152,10 +152,10 @@ public class ShopPanel : IView
         string prefix = "Goods_";
         string content = name.Remove(0, prefix.Length);
 
-        int goodsItem = int.Parse(content);
+        int goodsId = int.Parse(content);
 
-        ShopGoodsIndex index = new ShopGoodsIndex(t.gameObject, goodsItem);
-        this.itemList.Add(index);
+        ShopGoodsIndex slot = new ShopGoodsIndex(t.gameObject, goodsId);
+        this.itemList.Add(slot);
     }
 
     private void AddRecharge(Transform t)
@@ -234,7 +234,7 @@ public class ShopPanel : IView
         {
             foreach(var p in this.itemList)
             {
-                if (p.butBtn == sender)
+                if (p.buyBtn == sender)
                 {
                     p.BuyItem();
                     break;

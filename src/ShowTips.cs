@@ -10,7 +10,7 @@ public class ShowTips
     private UILabel tipsLabel;
     private TweenAlpha alpha;
     private TweenScale scale;
-    private GameObject distance;
+    private GameObject tipsObject;
     private IEnumerator hideTips;
     #endregion
 
@@ -19,12 +19,12 @@ public class ShowTips
         tipsLabel = go.GetChild<UILabel>("tipsLabel");
         alpha = go.GetComponent<TweenAlpha>();
         scale = go.GetComponent<TweenScale>();
-        distance = go;
+        tipsObject = go;
     }
 
     public void Show(string tips)
     {
-        distance.SetActive(true);
+        tipsObject.SetActive(true);
         tipsLabel.text = tips;
         scale.enabled = true;
         alpha.enabled = true;
@@ -52,6 +52,6 @@ public class ShowTips
 
     public void Hide()
     {
-        distance.SetActive(false);
+        tipsObject.SetActive(false);
     }
 }

@@ -10,7 +10,7 @@ public class SlowBuff :BaseBuff
 	    // A fixed 30 seconds, overriding any duration passed to AddBuff.
 	    duration = 30;
 
-        DataManager.instance.ModifySpeed(-20);
+        DataManager.instance.ModifySpeed(GlobalDefine.SlowRunSpeed);
 
 
     }

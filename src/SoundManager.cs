@@ -20,10 +20,10 @@ public class SoundManager : IManager
 		GameMain.RegisterStatusHandler(GameStatuses.Exit, OnGameExit);
 		GameMain.RegisterStatusHandler(GameStatuses.Success, OnGameSuccess);
 
-		GameObject obj = Instantiate(auidoPrefab) as GameObject;
-		obj.name = auidoPrefab.name;
+		GameObject audioObject = Instantiate(auidoPrefab) as GameObject;
+		audioObject.name = auidoPrefab.name;
 
-		audioSource = obj.GetComponent<AudioSource>();
+		audioSource = audioObject.GetComponent<AudioSource>();
 
 		IsLoadComplete = true;
 	}

@@ -12,9 +12,9 @@ public class SpawnCache
     // 未使用的场景物体
     public List<SpawnObject> unusedSpawnObjects { get; set; }
 
-    public SpawnCache(SpawnObject p)
+    public SpawnCache(SpawnObject prefab)
     {
-        prefab = p;
+        this.prefab = prefab;
         usedSpawnObjects = new List<SpawnObject>();
         unusedSpawnObjects = new List<SpawnObject>();
     }

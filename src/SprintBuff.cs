@@ -13,8 +13,8 @@ public class SprintBuff : BaseBuff
         duration = (float)DataManager.instance.RunningGamer.GetState(ModifyStateType.SprintTime);
         BuffTimeTips.InitTime(ItemID.Sprint, duration);   
 	    // OnEnd undoes this with ResetSpeed, not by adding -30.
-	    DataManager.instance.ModifySpeed(30);
-        effectID = 9;
+	    DataManager.instance.ModifySpeed(GlobalDefine.SprintAddSpeed);
+        effectID = GlobalDefine.SprintBuffEffect;
     }
 
 

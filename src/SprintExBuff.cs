@@ -10,8 +10,8 @@ public class SprintExBuff : BaseBuff
     protected override void OnBegin()
     {
         SoundManager.instance.PlayOnce(SoundTypes.AddSprint);
-        DataManager.instance.ModifySpeed(30);
-        effectID = 9;
+        DataManager.instance.ModifySpeed(GlobalDefine.SprintAddSpeed);
+        effectID = GlobalDefine.SprintBuffEffect;
         
     }
 

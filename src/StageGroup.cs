@@ -14,9 +14,9 @@ public class StageGroup
 
     private List<KeyValuePair<GameObject, GameObject>> starList = new List<KeyValuePair<GameObject, GameObject>>();
 
-    public StageGroup(int s, GameObject go)
+    public StageGroup(int stage, GameObject go)
     {
-        stage = s;
+        this.stage = stage;
 
         lockObj = go.transform.FindChild("Lock").gameObject;
         selectObj = go.transform.FindChild("Select").gameObject;

@@ -31,8 +31,7 @@ public class StageManager : PlatformManager
     // 得到指定步数的平台
     protected override int GetStepPlatform(int step)
     {
-        StagePlatformData manager = DataManager.instance.stagePlatformData;
-        StagePlatformDataEntry stagePlatformData = manager.GetData(new KeyValuePair<int, int>(DataManager.instance.SelectStage, step));
+        StagePlatformDataEntry stagePlatformData = DataManager.instance.stagePlatformData.GetData(new KeyValuePair<int, int>(DataManager.instance.SelectStage, step));
 
         if (DataManager.instance.IsPassGuide())
         {

@@ -33,7 +33,7 @@ public class StagePanel : IView
         {
             // Looks for Stage_0 to Stage_29; a missing child is skipped, and the number in the
             // name becomes the dictionary key.
-            for (int i = 0; i < 30; ++i)
+            for (int i = 0; i < GlobalDefine.StageMaxCount; ++i)
             {
                 Transform tran = stageTransform.FindChild("Stage_" + i.ToString());
 
@@ -86,12 +86,12 @@ public class StagePanel : IView
         int playerLevel = DataManager.instance.GetPlayerLevel(selectPlayer);
         // Level 0 is looked up as level 1, so a player with no level yet gets level 1's life
         // count.
-        PlayerLevelDataEntry e = PlayerLevelData.GetData(selectPlayer, playerLevel == 0 ? 1 : playerLevel);
+        PlayerLevelDataEntry levelData = PlayerLevelData.GetData(selectPlayer, playerLevel == 0 ? 1 : playerLevel);
         
         for(int i=0;i<lifeList.Count;++i)
 		 {
-            // Shows e.life icons; for example, life 3 turns on the first three and hides the rest.
-            lifeList[i].gameObject.SetActive((e.life - 1) >= i);
+            // Shows levelData.life icons; for example, life 3 turns on the first three and hides the rest.
+            lifeList[i].gameObject.SetActive((levelData.life - 1) >= i);
 		 }
     }
 
@@ -112,12 +112,12 @@ public class StagePanel : IView
 
             string stageStr = name.Remove(0, "Stage_".Length);
 
-            int k = int.Parse(stageStr);
+            int stageId = int.Parse(stageStr);
 
             StageGroup group = null;
 
             // A number with no StageGroup is ignored.
-            if (stages.TryGetValue(k, out group) == false)
+            if (stages.TryGetValue(stageId, out group) == false)
             {
                 return;
             }

@@ -40,8 +40,7 @@ public class StagePlatformDataEntry : IClientDataEntry<KeyValuePair<int, int> >
 		
 		foreach(var platform in platformStrings)
 		{
-			int nPlatform = int.Parse(platform);
-			platformList.Add(nPlatform);
+			platformList.Add(int.Parse(platform));
 		}
 	}
 }

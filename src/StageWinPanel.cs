@@ -59,7 +59,7 @@ public class StageWinPanel : IView
         // run starts.
         stageLabel.text = DataManager.instance.SelectStage.ToString();
 
-        // Gold and score come from the current run's gamer; the score is set at Exit, after this panel shows.
+        // Gold and score come from the current run's gamer; UpdateScore sets the score first.
         DataManager.instance.UpdateScore();
         goldLabel.text = DataManager.instance.RunningGamer.GetGold().ToString();
         scoreLabel.text = DataManager.instance.RunningGamer.GetScore().ToString();
